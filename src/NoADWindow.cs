@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class NoADWindow : MonoBehaviour
+{
+    void OnEnable ()
+    {
+        GameInstanse.Instance.backList.Add (gameObject);
+    }
+}
