@@ -74,6 +74,8 @@ public class GameDefine {
 
 	public const int START_NUMBER 	        = 1;
 
+	public const int SMALL_BLOCK = 0, MIDDLE_BLOCK = 1, LARGE_BLOCK = 2;
+
 	/// <summary>
 	/// Brick reward sizes, chosen by the type index in GetScoreSize.
 	/// </summary>

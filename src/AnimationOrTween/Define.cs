@@ -55,7 +55,8 @@ public enum MASTER_MODE
 {
     HUMAN,
     ALIEN,
-    GOD
+    GOD,
+    NONE = 0
 };
 
 public enum GAME_VER
@@ -86,9 +87,15 @@ public enum GAME_STATE
 public enum MODE_STATE
 {
 	TOOL_MODE,
-	GAME_MODE
+	GAME_MODE,
+	GAME_PLAYER_MODE = TOOL_MODE
 };
 
+public enum BRICK_COLOR { BRICK_WHITE = 2 };
+public enum DATATYPE { DT_SYSTEM = 1 };
+public enum STAGE_STAT { OPEN = 1, CLEAR };
+public enum SPECIAL_BALL_ID { SPB_GOLD = 85, SPB_SUPER, SPB_UPGRADE_BASIC, SPB_UPGRADE_BRICK_GUARD, SPB_UPGRADE_STABLE, SPB_UPGRADE_DESTROYER, SPB_UPGRADE_HYPER };
+public static class FILE_TYPE { public const int MASTER = 0, DATA = 1; }
 public enum HIT_COLOR
 {
 	WHITE,
