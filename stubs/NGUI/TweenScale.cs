@@ -1,0 +1,13 @@
+// Stands in for the NGUI UI library: moves its object's local scale from `from` to `to`.
+using UnityEngine;
+
+public class TweenScale : UITweener
+{
+	public Vector3 from = Vector3.one;
+	public Vector3 to = Vector3.one;
+
+	protected override void Sample(float f)
+	{
+		transform.localScale = Vector3.Lerp(from, to, f);
+	}
+}

@@ -1,0 +1,7 @@
+// Stands in for the NGUI UI library: a widget showing a texture.
+using UnityEngine;
+
+public class UITexture : UIWidget
+{
+	public Texture mainTexture;
+}
