@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public abstract class PluginNotification : MonoBehaviour
+{
+	public abstract void Init();
+}
