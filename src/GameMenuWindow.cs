@@ -1,0 +1,28 @@
+using UnityEngine;
+
+/// <summary>
+/// The pause menu: time stops while it is open (not on the back list: GameManager.BackKeyUpdate
+/// opens and resumes it).
+/// </summary>
+public class GameMenuWindow : MonoBehaviour
+{
+	public bool ispause;
+
+	void OnEnable()
+	{
+		ispause = true;
+		Time.timeScale = 0f;
+	}
+
+	void OnDisable()
+	{
+		ispause = false;
+	}
+
+	// Play runs on at the ball speed; elsewhere (countdown, menus) at normal time.
+	public void OnResume()
+	{
+		Time.timeScale = GameInstanse.Instance.state == GAME_STATE.GAME_PLAYING ? GameInstanse.Instance.pongspeed : 1f;
+		gameObject.SetActive(false);
+	}
+}
