@@ -92,6 +92,7 @@ public class EventManager : MonoBehaviour {
 
 	public void LOADTOOL()
 	{
+		GameInstanse.Instance.mode = MODE_STATE.TOOL_MODE;
 		Application.LoadLevel ("GameToolScene");	
 	}
 }

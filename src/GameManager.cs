@@ -1056,7 +1056,7 @@ public class GameManager : MonoBehaviour
         //게임상태 휴대폰에 저장 백키가 실행되었다고 봄
         PlayerPrefs.SetString("savetime", DateTime.Now.ToString());
         PlayerPrefs.SetInt("savemoney", PlayerPrefs.GetInt("Current_Gold"));
-        GameCtrlManager.manager.Savealldestorybrick();
+        GameCtrlManager.Manager.Savealldestorybrick();
     }
     
 }
