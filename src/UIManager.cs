@@ -194,6 +194,9 @@ public class UIManager : MonoBehaviour
 		gameTopMenuWindow.gameObject.SetActive(false);
 		topmenumenu();
 		SoundManager.manager.SetSoundPlay(SOUND.BackGround, true);
+		// A run left from the game menu leaves its revive count and revive speed behind.
+		GameInstanse.Instance.stagerelivecount = GameInstanse.Instance.giftrelive = GameInstanse.Instance.relivespeedcount = 0;
+		GameInstanse.Instance.isrelive = false;
 		GameInstanse.Instance.state = GAME_STATE.GAME_WAIT;
 	}
 

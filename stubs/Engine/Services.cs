@@ -177,7 +177,9 @@ namespace UnityEngine
 		public static string dataPath => Path.GetDirectoryName(Path.GetFullPath(Root).TrimEnd(Path.DirectorySeparatorChar));
 		static string Root => Resources.Root;
 		public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
-		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
+		// The device's language: setting UNITY_LANGUAGE (a SystemLanguage name), default English.
+		public static SystemLanguage systemLanguage { get; set; } =
+			Enum.TryParse(Environment.GetEnvironmentVariable("UNITY_LANGUAGE"), out SystemLanguage l) ? l : SystemLanguage.English;
 		public static void OpenURL(string url) => Host.LastURL = url;
 		public static void Quit() => Host.QuitRequested = true;
 	}
