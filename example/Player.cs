@@ -313,12 +313,19 @@ quit                          quit the app
 		{
 			ToolInstance ti = ToolInstance.Instance;
 			Out.WriteLine("  tool " + ti.targetNumber + " size/id " + (ti.targetNumber == 3 ? ti.blackHoleID : ti.targetSizeNumber) + "  placed: "
-				+ string.Join("  ", ti.bricks.Select((b, i) => i + ":" + (b == null ? "-" : "colour " + b.GetComponent<Brick>().color + " " + Pos(b)))));
+				+ string.Join("  ", ti.bricks.Select((b, i) => i + ":" + (b == null ? "-" : Placed(b)))));
+			GameObject preview = Host.Find("TargetObject")?.GetComponent<TargetObject>().SelectTarget;
+			if (preview != null && preview.activeInHierarchy && preview.GetComponent<Brick>() != null) Out.WriteLine("  preview: " + Placed(preview));
 			Out.WriteLine("  balls: " + string.Join("  ", ti.balls.Where(b => b != null && b.activeSelf).Select(b => b.name + " " + Pos(b))));
 			LineRenderer trace = Host.Find("LineRenderer")?.GetComponent<LineRenderer>();
 			if (trace != null && trace.positionCount > 0) Out.WriteLine("  trace: " + string.Join(" ", trace.positions.Select(p => Pos(p))));
 		}
 		if (gi.backList.Count > 0) Out.WriteLine("  back list: " + string.Join(" ", gi.backList.Select(g => g == null ? "-" : g.name)));
+		// What is heard: the music (the start screen's or the shop's), a shop ball's sound, the last effect.
+		SoundManager sm = SoundManager.manager;
+		if (sm != null)
+			Out.WriteLine("  sound " + (sm.effect.mute ? "muted" : "on") + "  music: " + string.Join(" ", sm.sounds.Take(2).Select((a, i) => a.isPlaying ? ((SOUND)i).ToString() : null).Where(x => x != null))
+				+ (sm.ballSound.isPlaying ? "  ball sound: " + sm.ballSound.clip.name : "") + "  last effect: " + sm.effect.lastOneShot?.name);
 	}
 
 	void Line(string what, IEnumerable<string> items)
@@ -327,6 +334,15 @@ quit                          quit the app
 		if (list.Count == 0) return;
 		int max = what == "inputs" ? 30 : 12;
 		Out.WriteLine("    " + what + ": " + string.Join("  ", list.Take(max)) + (list.Count > max ? "  (+" + (list.Count - max) + " more)" : ""));
+	}
+
+	// A placed brick or black hole as the editor's board shows it.
+	static string Placed(GameObject b)
+	{
+		Brick br = b.GetComponent<Brick>();
+		BlackHole hole = b.GetComponent<BlackHole>();
+		return "colour " + br.color + (hole != null ? " id " + hole.holeID : " size " + br.brickSizeType + " angle " + Math.Round(b.transform.rotation.eulerAngles.z, 2)
+			+ (br.hp > 0 ? " hp " + br.hp : "")) + " " + Pos(b);
 	}
 
 	static string Pos(GameObject g) => Pos(g.transform.position);

@@ -140,11 +140,15 @@ public static class Scenes
 		Button("RetryButton", result.gameObject, result, "OnRetry");
 		Button("HomeButton", result.gameObject, result, "OnHome");
 		Button("ShopButton", result.gameObject, result, "OnStore");
+		Button("ShareButton", result.gameObject, result, "OnReward");
 		MasterModeResultWindowPopup mpopup = ui.masterModeResultWindowPopup;
-		Button("ReliveButton", mpopup.gameObject, mpopup, "relivebutton");
+		// The revive button: the popup binds its coin or video revive to it by mode and count.
+		mpopup.CoinReliveButton = Obj("ReliveButton", mpopup.gameObject, true, typeof(UIButton), typeof(ButtonSound)).GetComponent<UIButton>();
+		mpopup.MasterVideo = Button("MasterVideo", mpopup.gameObject, mpopup, "video");
 		Button("CloseButton", mpopup.gameObject, mpopup, "PopupOnRetry");
 		Button("RetryButton", ui.masterModeResultWindow.gameObject, ui.masterModeResultWindow, "OnRetry");
 		Button("HomeButton", ui.masterModeResultWindow.gameObject, ui.masterModeResultWindow, "OnHome");
+		Button("ShareButton", ui.masterModeResultWindow.gameObject, ui.masterModeResultWindow, "twitter");
 		MasterSelectWindow master = ui.masterSelectWindow.GetComponent<MasterSelectWindow>();
 		Button("HumanButton", master.gameObject, master, "Humanmode");
 		Button("AlienButton", master.gameObject, master, "Alienmode");
@@ -153,6 +157,7 @@ public static class Scenes
 		Button("OpenButton", ui.lotteryWindow.gameObject, ui.lotteryWindow, "Lotteryboxopen");
 		Button("CloseButton", ui.lotteryWindow.gameObject, ui.lotteryWindow, "LotteryClose");
 		Button("CloseButton", ui.lotteryitemWindow.gameObject, ui.lotteryitemWindow, "LotteryItemClose");
+		Button("ShareButton", ui.lotteryitemWindow.gameObject, ui.lotteryitemWindow, "twitter");
 		Button("SendButton", ui.CodeRegisterwindow.gameObject, ui.CodeRegisterwindow, "send");
 		Button("CloseButton", ui.CodeRegisterwindow.gameObject, ui.CodeRegisterwindow, "close");
 		Button("CloseButton", ui.timegiftWindow.gameObject, ui.timegiftWindow, "close");
@@ -170,10 +175,15 @@ public static class Scenes
 		SelectStageWindow stagePages = pages.GetComponent<SelectStageWindow>();
 		stagePages.scrollView = ScrollView("PageScrollView", pages);
 		stagePages.grid = stagePages.scrollView.GetComponentInChildren<UIGrid>(true);
+		// A drag settles on the nearest page: the spring target SelectStageWindow reads its page from.
+		stagePages.grid.gameObject.AddComponent<UICenterOnChild>();
 		PongShopWindow shop = ui.pongShopWindow;
 		shop.uiscrollview = ScrollView("ShopScrollView", shop.gameObject);
 		shop.scrollView = shop.uiscrollview.transform;
 		shop.grid = shop.uiscrollview.GetComponentInChildren<UIGrid>(true);
+		// The grid centres a drag on the nearest ball page (PongBG: its grid centre's callback).
+		shop.grid.gameObject.AddComponent<UICenterOnChild>();
+		shop.grid.gameObject.AddComponent<PongBG>();
 	}
 
 	static void Tutorial()
@@ -250,6 +260,8 @@ public static class Scenes
 		GameObject inputs = Obj("Inputs", u, true);
 		gtm.ballSpeedInput = Inputs(inputs, "BallSpeed");
 		gtm.ballAngleInput = Inputs(inputs, "BallAngle");
+		// As the scene holds them: a saved ball line needs a speed and an angle.
+		for (int i = 0; i < 3; i++) { gtm.ballSpeedInput[i].value = "250"; gtm.ballAngleInput[i].value = "0"; }
 		gtm.ballPosInputX = Inputs(inputs, "BallX");
 		gtm.ballPosInputY = Inputs(inputs, "BallY");
 		gtm.brokenbrick = InputField(inputs, "BrickType");
@@ -410,10 +422,10 @@ public static class Scenes
 		["SelectWindow.item"] = () => Template("StageItem", typeof(NewStageItem)),
 		["SelectWindow.lIne"] = () => Template("Line"),
 		["SelectStageWindow.box"] = () => Template("Box"),
-		["SelectStageWindow.item"] = () => Template("StageItem", typeof(NewStageItem), typeof(StageItem2)),
+		["SelectStageWindow.item"] = () => Template("StageItem", typeof(NewStageItem)),
 		["SelectStageWindow.spot"] = () => Template("Spot", typeof(UISprite)),
 		["PongShopWindow.item"] = () => Template("PongItem", typeof(PongItem)),
-		["PongShopWindow.pongBG"] = () => Template("PongBG", typeof(UICenterOnChild), typeof(PongBG)),
+		["PongShopWindow.pongBG"] = () => Template("PongBG"),
 		["MasterModeClearResultWindow.prefabfirework"] = () => Template("Firework", typeof(ParticleSystem)),
 	};
 
@@ -557,6 +569,7 @@ public static class Scenes
 		if (type == typeof(Collider)) type = typeof(BoxCollider);
 		if (type != typeof(GameObject) && type != typeof(Transform)) go.AddComponent(type);
 		if (type == typeof(UIScrollView)) go.AddComponent<UIPanel>();
+		if (type == typeof(AudioSource)) go.GetComponent<AudioSource>().clip = new AudioClip { name = name };
 		if (extras.TryGetValue(key, out Type[] more)) foreach (Type m in more) go.AddComponent(m);
 		Fill(go);
 		if (type == typeof(GameObject)) return go;
