@@ -120,6 +120,8 @@ public static class Scenes
 		Close("CloseButton", ui.nomoneyWindow);
 		Close("CloseButton", ui.clearcountWindow);
 		Close("CloseButton", ui.stageclearWindow);
+		// Closes as the back key does; the window's OnDisable then shows the master result.
+		Button("OkButton", ui.masterClearResultWindow, ui, "OnBack");
 		Close("CloseButton", noad);
 		Close("CloseButton", ui.storeWindow.gameObject);
 		string[] products = { "Gold1", "Gold2", "Gold3", "Gold4", "Gold5", "NoAds" };

@@ -151,9 +151,8 @@ public class SelectStageWindow : MonoBehaviour
 					si.TopLabel.text = string.Format("Mission{0}",j);
 					si.bottomLabel.text = string.Format("{0}-{1}",1 + 10 * l,10 * (l + 1));
 					
-					// Items are parented by the inner index l, so only the first four boxes
-					// receive items; item positions alternate left and right by l.
-					tr.parent = boxs[l].transform;
+					// Each page (box i) holds 16 items; item positions alternate left and right by l.
+					tr.parent = boxs[i].transform;
 					tr.localScale = Vector3.one;
 					tr.localPosition = new Vector3(l % 2 == 0 ? -200 : 200,0,0);
 					si.Text.localPosition = new Vector3(l % 2 == 0 ? 400 : -400,0,0);
@@ -171,15 +170,11 @@ public class SelectStageWindow : MonoBehaviour
 		}
 	}
 	
-	/// <summary>
-	/// Calls StageItem2.road, so it needs StageItem2 on each item while SetStage builds
-	/// NewStageItem items.
-	/// </summary>
 	public void road()
 	{
 		for(int i = 0; i < items.Count; i++)
 		{
-			items[i].GetComponent<StageItem2>().road();
+			items[i].GetComponent<NewStageItem>().load();
 		}
 	}
 }

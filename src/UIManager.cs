@@ -60,8 +60,8 @@ public class UIManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Hides (or shows) every window over the play field and empties the back list; the two top
-	/// bars stay.
+	/// Hides (or shows) every window over the play field and drops hidden ones from the back list;
+	/// the two top bars and windows not listed (the start's popup ad) stay.
 	/// </summary>
 	public void WindowVisible(bool flag)
 	{
@@ -77,7 +77,7 @@ public class UIManager : MonoBehaviour
 		{
 			windows[i].SetActive(flag);
 		}
-		GameInstanse.Instance.backList.Clear();
+		GameInstanse.Instance.backList.RemoveAll(w => !w.activeInHierarchy);
 	}
 
 	public void ShowSytemPopupString(string msg)

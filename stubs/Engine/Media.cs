@@ -16,7 +16,9 @@ namespace UnityEngine
 		public void Stop() => playing = false;
 		public void Pause() => playing = false;
 		public void Clear() { }
-		public void PlayOneShot(AudioClip clip, float volumeScale = 1) { }
+		// The last one-shot played, what a listener would have heard.
+		[System.NonSerialized] public AudioClip lastOneShot;
+		public void PlayOneShot(AudioClip clip, float volumeScale = 1) => lastOneShot = clip;
 	}
 
 	public class ParticleSystem : Component
