@@ -44,6 +44,12 @@ public class IntroManager : MonoBehaviour
 		}
 		if (!PlayerPrefs.HasKey(GameDefine.GET_TUTORIAL_STR))
 			ctrl.SaveTutorial(false);
+		// The destroyed-brick gift starts at level 1 (ADWindow: level 0 is the table's empty first row).
+		if (!PlayerPrefs.HasKey(GameDefine.GET_IS_DESTORYLV))
+		{
+			GameInstanse.Instance.DestoryGiftLv = 1;
+			ctrl.SaveDestoryLv();
+		}
 
 		ctrl.ServerKeyLoad();
 		ctrl.LoadData();

@@ -350,9 +350,7 @@ public class MasterModeResultWindow : MonoBehaviour {
 
 	void OnApplicationPause(bool flags){
 		
-		// This branches on the field flag, which is always false, not on the parameter. Every call
-		// therefore takes the reward path.
-		if(flag){
+		if(flags){
 			if(GameInstanse.Instance.isscreenshot)
 			{
 				GameInstanse.Instance.isscreenshot = false;

@@ -71,7 +71,11 @@ namespace UnityEngine
 			pendingScene = null;
 			inFrame = false;
 			hold = 0;
-			foreach (GameObject g in objects.ToArray()) if (g.transform.parent == null) Kill(g);
+			// A script that throws while everything goes (a manager already gone) is only logged, as the engine does.
+			foreach (GameObject g in objects.ToArray())
+				if (g.transform.parent == null)
+					try { Kill(g); }
+					catch (Exception e) { Debug.LogError(e); }
 			objects.Clear();
 			destroys.Clear();
 			coroutines.Clear();

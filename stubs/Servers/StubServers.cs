@@ -1,7 +1,7 @@
 // Small replacements for the coupon server (RankServer's CouponCheck.php, port 8089) and the cross-promotion
 // server (Crossshock's GameStart.aspx, port 9696), on 127.0.0.1. WWW sends the hosts named in
 // UNITY_LOCAL_HOSTS here, keeping the port. The coupons come from coupons.json beside this file; a code
-// is used once (by anyone), kept in memory until the next Start.
+// is used once (by anyone), kept in memory while the program runs (Start serves once).
 using System;
 using System.Collections.Generic;
 using System.IO;
