@@ -19,7 +19,7 @@ call <object> <method> [arg]  run a handler or public method of the object by na
 back                          the back key (Escape) for a frame
 key <KeyCode> [down|up]       hold / release a key (no state: press it for a frame)
 mouse <x> <y> [down|up|click] [button]   move the mouse (and press / release / click a button)
-touch down|up [x y]           touch the screen / let go
+touch down|up                 touch the screen / let go
 hit <ball> <brick>            a ball meets a brick (ball: 'ball' = the stage's first ball, or a name;
                               brick: index in the stage's brick list, or a name)
 drag <object> <dx> <dy>       drag a scroll view
@@ -173,8 +173,7 @@ quit                          quit the app
 
 	void Touch(string[] w)
 	{
-		var pos = w.Length > 3 ? new Vector2(Num(w, 2), Num(w, 3)) : Vector2.zero;
-		Host.SetTouch(w[1] == "down", pos);
+		Host.SetTouch(w[1] == "down");
 		Frame();
 	}
 

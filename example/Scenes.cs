@@ -486,7 +486,7 @@ public static class Scenes
 		return go;
 	}
 
-	// A button that shows a window (a plain window goes on the back list, as UIManager's Show does).
+	// A button that shows a window.
 	static void Show(string name, GameObject parent, GameObject window)
 	{
 		Obj(name, parent, true, typeof(Opener)).GetComponent<Opener>().window = window;

@@ -249,12 +249,6 @@ public class UIManager : MonoBehaviour
 		mastermodeadWindow.gameObject.SetActive(true);
 	}
 
-	// The coupon button.
-	public void OnCodeRegister()
-	{
-		CodeRegisterwindow.gameObject.SetActive(true);
-	}
-
 	public void Ingametutorial()
 	{
 		ingametutorialWindow.gameObject.SetActive(true);

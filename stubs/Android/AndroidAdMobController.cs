@@ -1,15 +1,9 @@
-// Stands in for the Android banner/interstitial ad plug-in object: keeps the banner and interstitial state
-// and counts the interstitials shown.
+// Stands in for the Android banner/interstitial ad plug-in object: there is no ad to show.
 using UnityEngine;
 
 public class AndroidAdMobController : MonoBehaviour
 {
 	static AndroidAdMobController _instance;
-	public bool inited;
-	public bool bannerCreated;
-	public bool bannerVisible;
-	public bool interstitialLoaded;
-	public int interstitialsShown;
 
 	public static AndroidAdMobController instance
 	{
@@ -20,36 +14,15 @@ public class AndroidAdMobController : MonoBehaviour
 		}
 	}
 
-	public void Init()
-	{
-		inited = true;
-	}
+	public void Init() { }
 
-	public void CreateBanner()
-	{
-		bannerCreated = true;
-		bannerVisible = true;
-	}
+	public void CreateBanner() { }
 
-	public void ShowBanner()
-	{
-		bannerVisible = bannerCreated;
-	}
+	public void ShowBanner() { }
 
-	public void HideBanner()
-	{
-		bannerVisible = false;
-	}
+	public void HideBanner() { }
 
-	public void LoadInterstitial()
-	{
-		interstitialLoaded = true;
-	}
+	public void LoadInterstitial() { }
 
-	public void ShowInterstitial()
-	{
-		if (!interstitialLoaded) return;
-		interstitialLoaded = false;
-		interstitialsShown++;
-	}
+	public void ShowInterstitial() { }
 }

@@ -12,21 +12,14 @@ public static class AndroidShare
 	}
 
 	public static List<Post> Posts = new List<Post>();
-	public static bool signedIn;
 
 	public static void Share(string caption, string message, Texture2D image)
 	{
 		Posts.Add(new Post { caption = caption, message = message, image = image });
 	}
 
-	public static bool Login()
-	{
-		signedIn = true;
-		return signedIn;
-	}
+	// Signing in succeeds.
+	public static bool Login() => true;
 
-	public static void Logout()
-	{
-		signedIn = false;
-	}
+	public static void Logout() { }
 }

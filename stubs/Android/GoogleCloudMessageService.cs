@@ -4,7 +4,6 @@ using UnityEngine;
 public class GoogleCloudMessageService : MonoBehaviour
 {
 	static GoogleCloudMessageService _instance;
-	public bool registered;
 
 	public static GoogleCloudMessageService instance
 	{
@@ -15,8 +14,5 @@ public class GoogleCloudMessageService : MonoBehaviour
 		}
 	}
 
-	public void Register()
-	{
-		registered = true;
-	}
+	public void Register() { }
 }

@@ -1,5 +1,5 @@
-// Stands in for the Android play-service plug-in object (achievements and leaderboards): it records what
-// arrives so a test can see it; there is no server to load from and no store screen to open.
+// Stands in for the Android play-service plug-in object (achievements and leaderboards): it keeps the
+// unlocked achievements and the scores so a test can see them; there is no screen to open.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -7,10 +7,7 @@ public class GooglePlayManager : MonoBehaviour
 {
 	static GooglePlayManager _instance;
 	public List<string> unlocked = new List<string>();
-	public List<string> revealed = new List<string>();
-	public Dictionary<string, int> steps = new Dictionary<string, int>();
 	public Dictionary<string, long> scores = new Dictionary<string, long>();
-	public string shownUI;
 
 	public static GooglePlayManager instance
 	{
@@ -26,23 +23,13 @@ public class GooglePlayManager : MonoBehaviour
 		if (!unlocked.Contains(id)) unlocked.Add(id);
 	}
 
-	public void IncrementAchievement(string id, int numSteps)
-	{
-		int n;
-		steps.TryGetValue(id, out n);
-		steps[id] = n + numSteps;
-	}
+	public void IncrementAchievement(string id, int numSteps) { }
 
-	public void RevealAchievement(string id)
-	{
-		revealed.Add(id);
-	}
+	public void RevealAchievement(string id) { }
 
 	public void ResetAllAchievements()
 	{
 		unlocked.Clear();
-		revealed.Clear();
-		steps.Clear();
 	}
 
 	public void SubmitScore(string leaderboard, long score)
@@ -57,8 +44,5 @@ public class GooglePlayManager : MonoBehaviour
 		return score;
 	}
 
-	public void ShowUI(string name)
-	{
-		shownUI = name;
-	}
+	public void ShowUI(string name) { }
 }

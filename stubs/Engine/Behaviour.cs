@@ -26,19 +26,13 @@ namespace UnityEngine
 
 		// Invokes go on while the object is inactive (as in Unity) and end when it is destroyed.
 		public void Invoke(string methodName, float time) => Host.invokes.Add(new Host.Inv { owner = this, name = methodName, due = Time.timeD + time });
-		public void InvokeRepeating(string methodName, float time, float repeatRate) => Host.invokes.Add(new Host.Inv { owner = this, name = methodName, due = Time.timeD + time, rate = repeatRate });
 		public void CancelInvoke() => Host.invokes.RemoveAll(i => ReferenceEquals(i.owner, this));
 		public void CancelInvoke(string methodName) => Host.invokes.RemoveAll(i => ReferenceEquals(i.owner, this) && i.name == methodName);
-		public bool IsInvoking() => Host.invokes.Exists(i => ReferenceEquals(i.owner, this));
-		public bool IsInvoking(string methodName) => Host.invokes.Exists(i => ReferenceEquals(i.owner, this) && i.name == methodName);
 
 		// Runs at once up to the first yield; stops when the object is deactivated or destroyed.
 		public Coroutine StartCoroutine(IEnumerator routine) => Host.StartCo(this, routine, null);
 		public Coroutine StartCoroutine(string methodName, object value = null) => Host.StartCo(this, Host.CallRaw(this, methodName, value, out _) as IEnumerator, methodName);
 		public void StopCoroutine(string methodName) => Host.StopCo(c => ReferenceEquals(c.owner, this) && c.name == methodName);
-		public void StopCoroutine(IEnumerator routine) => Host.StopCo(c => ReferenceEquals(c.owner, this) && c.root == routine);
-		public void StopCoroutine(Coroutine routine) => Host.StopCo(c => c == routine);
-		public void StopAllCoroutines() => Host.StopCo(c => ReferenceEquals(c.owner, this));
 
 		public static void print(object message) => Debug.Log(message);
 	}
@@ -47,7 +41,6 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour owner;
 		internal List<IEnumerator> stack = new List<IEnumerator>();
-		internal IEnumerator root;
 		internal string name;
 		internal object wait;
 		internal int frame;

@@ -13,7 +13,6 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public int layer;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -91,20 +90,16 @@ namespace UnityEngine
 		public GameObject gameObject => go;
 		public Transform transform => go.transform;
 		public override string name { get => go.name; set => go.name = value; }
-		public string tag { get => go.tag; set => go.tag = value; }
 		public bool CompareTag(string t) => go.tag == t;
 		public T GetComponent<T>() => go.GetComponent<T>();
-		public Component GetComponent(Type t) => go.GetComponent(t);
 		public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
 		public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => go.SendMessage(methodName, value, options);
-		public void SendMessage(string methodName, SendMessageOptions options) => go.SendMessage(methodName, null, options);
 	}
 
 	// Plain model: position = parent's position + localPosition (a parent's rotation and scale do not
-	// move children); rotation and lossyScale do compose. Setting parent keeps localPosition;
-	// SetParent(p) keeps the world position as Unity does.
+	// move children); rotation and lossyScale do compose. Setting parent keeps localPosition.
 	public sealed class Transform : Component, IEnumerable
 	{
 		[NonSerialized] Transform mParent;
@@ -117,12 +112,6 @@ namespace UnityEngine
 		{
 			get => mParent;
 			set { SetParentRaw(value); Host.Refresh(gameObject); }
-		}
-		public void SetParent(Transform p, bool worldPositionStays = true)
-		{
-			Vector3 pos = position;
-			parent = p;
-			if (worldPositionStays) position = pos;
 		}
 		internal void SetParentRaw(Transform p)
 		{
@@ -141,31 +130,14 @@ namespace UnityEngine
 			get => mParent == null ? localRotation : mParent.rotation * localRotation;
 			set => localRotation = mParent == null ? value : Quaternion.Inverse(mParent.rotation) * value;
 		}
-		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
 		// A local point is an offset from position (the plain model above).
 		public Vector3 TransformPoint(Vector3 p) => position + p;
 		public Vector3 InverseTransformPoint(Vector3 p) => p - position;
 		public Vector3 lossyScale => mParent == null ? localScale : Vector3.Scale(mParent.lossyScale, localScale);
 
-		public void Translate(Vector3 v, Space relativeTo = Space.Self) { position += relativeTo == Space.Self ? rotation * v : v; }
-		public void Translate(float x, float y, float z, Space relativeTo = Space.Self) => Translate(new Vector3(x, y, z), relativeTo);
-		public void Rotate(Vector3 euler, Space relativeTo = Space.Self)
-		{
-			if (relativeTo == Space.Self) localRotation = localRotation * Quaternion.Euler(euler);
-			else rotation = Quaternion.Euler(euler) * rotation;
-		}
-		public void Rotate(float x, float y, float z, Space relativeTo = Space.Self) => Rotate(new Vector3(x, y, z), relativeTo);
+		public void Rotate(float x, float y, float z) => localRotation = localRotation * Quaternion.Euler(x, y, z);
 
 		public Transform root => mParent == null ? this : mParent.root;
-		public int childCount => children.Count;
-		public Transform GetChild(int i) => children[i];
-		public Transform Find(string path)
-		{
-			Transform t = this;
-			foreach (string n in path.Split('/'))
-				if ((t = t.children.FirstOrDefault(c => c.name == n)) == null) return null;
-			return t;
-		}
 		public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 	}
 }

@@ -20,7 +20,7 @@ namespace UnityEngine
 		internal static readonly List<Inv> invokes = new List<Inv>();
 		const double Eps = 1e-5;   // float frame steps add up a little short
 		internal static int hold;   // > 0: Awake/OnEnable of new objects wait (scene build, cloning)
-		internal class Inv { public MonoBehaviour owner; public string name; public double due; public float rate; }
+		internal class Inv { public MonoBehaviour owner; public string name; public double due; }
 
 		static readonly List<(string name, Action build)> scenes = new List<(string, Action)>();
 		static string pendingScene;
@@ -48,7 +48,6 @@ namespace UnityEngine
 			foreach (GameObject g in objects.ToArray())
 				if (!g.dead && g.transform.parent == null && !g.keep) Kill(g);
 			Application.loadedLevelName = name;
-			Application.loadedLevel = index;
 			hold++;
 			try { scenes[index].build(); }
 			finally { hold--; }
@@ -85,13 +84,6 @@ namespace UnityEngine
 			QuitRequested = false;
 			LastURL = null;
 			Application.loadedLevelName = "";
-			Application.loadedLevel = -1;
-		}
-
-		public static void Run(float seconds, float dt = 0.02f)
-		{
-			int n = (int)Math.Ceiling(seconds / dt - 1e-4);
-			for (int i = 0; i < n; i++) Frame(dt);
 		}
 
 		public static void Frame(float dt = 0.02f)
@@ -116,9 +108,8 @@ namespace UnityEngine
 				foreach (Inv i in invokes.ToArray())
 				{
 					if (!invokes.Contains(i) || Time.timeD < i.due - Eps) continue;
-					if (i.owner.dead) { invokes.Remove(i); continue; }
-					if (i.rate > 0) i.due += i.rate; else invokes.Remove(i);
-					Call(i.owner, i.name);
+					invokes.Remove(i);
+					if (!i.owner.dead) Call(i.owner, i.name);
 				}
 				foreach (MonoBehaviour b in Live()) if (b.live && b.started) Call(b, "LateUpdate");
 				foreach (Coroutine c in coroutines.ToArray())
@@ -184,7 +175,7 @@ namespace UnityEngine
 		public static void SetKey(KeyCode k, bool down) => Input.SetKey(k, down);
 		public static void SetMouse(Vector3 screenPos) => Input.mousePosition = screenPos;
 		public static void SetMouseButton(int b, bool down) => Input.SetMouseButton(b, down);
-		public static void SetTouch(bool down, Vector2 pos) => Input.SetTouch(down, pos);
+		public static void SetTouch(bool down) => Input.SetTouch(down);
 
 		// ---- life cycle ----
 
@@ -291,7 +282,7 @@ namespace UnityEngine
 				Debug.LogError("Coroutine couldn't be started because the game object '" + b.name + "' is inactive!");
 				return null;
 			}
-			var c = new Coroutine { owner = b, root = e, name = name };
+			var c = new Coroutine { owner = b, name = name };
 			c.stack.Add(e);
 			coroutines.Add(c);
 			Step(c);

@@ -29,7 +29,6 @@ namespace UnityEngine
 
 		// Applied at the end of the current (or next) frame, or after t seconds of scaled time.
 		public static void Destroy(Object obj, float t = 0) { if (!ReferenceEquals(obj, null)) Host.destroys.Add((obj, Time.timeD + t)); }
-		public static void DestroyImmediate(Object obj) { Host.Kill(obj); }
 
 		public static void DontDestroyOnLoad(Object obj)
 		{
@@ -38,8 +37,6 @@ namespace UnityEngine
 		}
 
 		public static Object FindObjectOfType(Type t) => FindObjectsOfType(t).FirstOrDefault();
-		public static T FindObjectOfType<T>() where T : Object => FindObjectOfType(typeof(T)) as T;
-		public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
 		public static Object[] FindObjectsOfType(Type t)
 		{
 			var list = new List<Object>();
@@ -53,11 +50,10 @@ namespace UnityEngine
 		}
 
 		// Clones the whole hierarchy; fields that point inside it point to the clones.
-		public static T Instantiate<T>(T original) where T : Object => Clone(original, null, null, null);
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => Clone(original, position, rotation, null);
-		public static T Instantiate<T>(T original, Transform parent) where T : Object => Clone(original, null, null, parent);
+		public static T Instantiate<T>(T original) where T : Object => Clone(original, null, null);
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => Clone(original, position, rotation);
 
-		static T Clone<T>(T original, Vector3? pos, Quaternion? rot, Transform parent) where T : Object
+		static T Clone<T>(T original, Vector3? pos, Quaternion? rot) where T : Object
 		{
 			GameObject src = original as GameObject ?? ((Component)(Object)original).gameObject;
 			var map = new Dictionary<Object, Object>();
@@ -69,9 +65,8 @@ namespace UnityEngine
 				foreach (var pair in map.ToArray())
 					if (pair.Key is Component c && !(c is Transform)) CopyFields(c, pair.Value, map);
 				copy.name = src.name + "(Clone)";
-				Transform t = copy.transform;
-				if (parent != null) t.parent = parent;
-				else { t.position = pos ?? src.transform.position; t.rotation = rot ?? src.transform.rotation; }
+				copy.transform.position = pos ?? src.transform.position;
+				copy.transform.rotation = rot ?? src.transform.rotation;
 			}
 			finally { Host.hold--; }
 			Host.Refresh(copy);
@@ -151,7 +146,6 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
 
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-	public enum Space { World, Self }
 }
 
 namespace UnityEngine.UI { internal class Marker { } }

@@ -35,7 +35,6 @@ namespace UnityEngine
 		Collider other;
 		public Collision2D(Collider other) { this.other = other; }
 		public GameObject gameObject => other.gameObject;
-		public Transform transform => other.transform;
 	}
 
 	// Casts test the enabled Box/SphereColliders of active objects whose layer is in the mask.
@@ -46,14 +45,10 @@ namespace UnityEngine
 
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
 			=> Cast(origin, direction, 0, out hitInfo, maxDistance, layerMask);
-		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-			=> Cast(origin, direction, 0, out _, maxDistance, layerMask);
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
 			=> Cast(ray.origin, ray.direction, 0, out hitInfo, maxDistance, layerMask);
 		public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
 			=> Cast(origin, direction, radius, out hitInfo, maxDistance, layerMask);
-		public static bool SphereCast(Ray ray, float radius, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-			=> Cast(ray.origin, ray.direction, radius, out hitInfo, maxDistance, layerMask);
 
 		static bool Cast(Vector3 o, Vector3 dir, float radius, out RaycastHit hit, float maxDistance, int mask)
 		{
@@ -71,7 +66,7 @@ namespace UnityEngine
 						: c is SphereCollider sph ? HitSphere(sph, o, d, radius, out t, out n) : Miss(out t, out n);
 					if (!ok || t > best) continue;
 					best = t;
-					hit = new RaycastHit { collider = c, distance = t, normal = n, point = o + d * t - n * radius };
+					hit = new RaycastHit { collider = c, normal = n, point = o + d * t - n * radius };
 				}
 			}
 			return hit.collider != null;

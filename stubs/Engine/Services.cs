@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Text;
 using System.Text.Json;
 
 namespace UnityEngine
@@ -17,31 +16,21 @@ namespace UnityEngine
 		// Inside FixedUpdate it is the fixed step, as in Unity.
 		public static float deltaTime => inFixed ? fixedDeltaTime : dt;
 		public static float unscaledDeltaTime => udt;
-		public static float time => (float)timeD;
 		public static int frameCount { get; private set; }
 
 		internal static void Advance(float d) { udt = d; dt = d * timeScale; timeD += dt; frameCount++; }
 		internal static void Reset() { timeD = fixedAccum = 0; dt = udt = 0; timeScale = 1; frameCount = 0; inFixed = false; }
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Stationary, Ended }
 
 	public struct Touch
 	{
-		public int fingerId, tapCount;
-		public Vector2 position, deltaPosition;
 		public TouchPhase phase;
 	}
 
-	public enum KeyCode
-	{
-		None, Backspace, Tab, Return, Escape, Space, Menu,
-		Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		Keypad0, Keypad1, Keypad2, Keypad3, Keypad4, Keypad5, Keypad6, Keypad7, Keypad8, Keypad9,
-		UpArrow, DownArrow, RightArrow, LeftArrow, LeftShift, RightShift, LeftControl, RightControl, LeftAlt, RightAlt,
-		Mouse0, Mouse1, Mouse2
-	}
+	// The keys the game reads.
+	public enum KeyCode { Escape, A, D, E, F, Q, S, W, Keypad0, Keypad1, Keypad2, LeftShift, LeftControl }
 
 	// Down/Up states last for the first frame after the change.
 	public static class Input
@@ -54,7 +43,6 @@ namespace UnityEngine
 		public static Vector3 mousePosition { get; internal set; }
 		public static bool GetKey(KeyCode k) => held.Contains(k);
 		public static bool GetKeyDown(KeyCode k) => down.Contains(k);
-		public static bool GetMouseButton(int b) => mHeld[b];
 		public static bool GetMouseButtonDown(int b) => mDown[b];
 		public static bool GetMouseButtonUp(int b) => mUp[b];
 		public static int touchCount => touching ? 1 : 0;
@@ -71,11 +59,10 @@ namespace UnityEngine
 			if (!d && mHeld[b]) mUp[b] = true;
 			mHeld[b] = d;
 		}
-		internal static void SetTouch(bool d, Vector2 pos)
+		internal static void SetTouch(bool d)
 		{
-			if (d && (!touching || touch.phase == TouchPhase.Ended)) touch = new Touch { phase = TouchPhase.Began, position = pos, tapCount = 1 };
-			else if (d) { touch.deltaPosition = pos - touch.position; touch.position = pos; if (touch.phase != TouchPhase.Began) touch.phase = TouchPhase.Moved; }
-			else if (touching) { touch.position = pos; touch.phase = TouchPhase.Ended; }
+			if (d && (!touching || touch.phase == TouchPhase.Ended)) touch = new Touch { phase = TouchPhase.Began };
+			else if (!d && touching) touch.phase = TouchPhase.Ended;
 			touching |= d;
 		}
 		internal static void EndFrame()
@@ -83,7 +70,7 @@ namespace UnityEngine
 			down.Clear();
 			Array.Clear(mDown); Array.Clear(mUp);
 			if (touch.phase == TouchPhase.Ended) touching = false;
-			else { touch.phase = TouchPhase.Stationary; touch.deltaPosition = Vector2.zero; }
+			else touch.phase = TouchPhase.Stationary;
 		}
 		internal static void Reset()
 		{
@@ -99,7 +86,6 @@ namespace UnityEngine
 		class Store
 		{
 			public Dictionary<string, int> ints { get; set; } = new Dictionary<string, int>();
-			public Dictionary<string, float> floats { get; set; } = new Dictionary<string, float>();
 			public Dictionary<string, string> strings { get; set; } = new Dictionary<string, string>();
 		}
 		static Store store;
@@ -113,23 +99,19 @@ namespace UnityEngine
 		static Store S => store ??= File.Exists(FilePath) ? JsonSerializer.Deserialize<Store>(File.ReadAllText(FilePath)) : new Store();
 
 		public static int GetInt(string key, int defaultValue = 0) => S.ints.TryGetValue(key, out int v) ? v : defaultValue;
-		public static float GetFloat(string key, float defaultValue = 0) => S.floats.TryGetValue(key, out float v) ? v : defaultValue;
 		public static string GetString(string key, string defaultValue = "") => S.strings.TryGetValue(key, out string v) ? v : defaultValue;
-		public static bool HasKey(string key) => S.ints.ContainsKey(key) || S.floats.ContainsKey(key) || S.strings.ContainsKey(key);
+		public static bool HasKey(string key) => S.ints.ContainsKey(key) || S.strings.ContainsKey(key);
 		public static void SetInt(string key, int value) { Drop(key); S.ints[key] = value; Save(); }
-		public static void SetFloat(string key, float value) { Drop(key); S.floats[key] = value; Save(); }
 		public static void SetString(string key, string value) { Drop(key); S.strings[key] = value ?? ""; Save(); }
-		public static void DeleteKey(string key) { Drop(key); Save(); }
 		public static void DeleteAll() { store = new Store(); Save(); }
 		public static void Save() => File.WriteAllText(FilePath, JsonSerializer.Serialize(S, new JsonSerializerOptions { WriteIndented = true }));
-		static void Drop(string key) { S.ints.Remove(key); S.floats.Remove(key); S.strings.Remove(key); }
+		static void Drop(string key) { S.ints.Remove(key); S.strings.Remove(key); }
 	}
 
 	public class TextAsset : Object
 	{
 		public TextAsset(byte[] bytes) { this.bytes = bytes; }
 		public byte[] bytes { get; }
-		public string text => Encoding.UTF8.GetString(bytes).TrimStart('\uFEFF');
 	}
 
 	public static class Resources
@@ -145,38 +127,28 @@ namespace UnityEngine
 			return null;
 		}
 
-		// A TextAsset for the file at that path under Resources (extension .txt, .bytes, .json, .csv or none).
+		// A TextAsset for the .txt file at that path under Resources.
 		public static Object Load(string path)
 		{
-			string root = Root;
-			foreach (string ext in new[] { ".txt", ".bytes", ".json", ".csv", "" })
-			{
-				string f = Path.Combine(root, path + ext);
-				if (File.Exists(f)) return new TextAsset(File.ReadAllBytes(f)) { name = Path.GetFileName(path) };
-			}
-			return null;
+			string f = Path.Combine(Root, path + ".txt");
+			return File.Exists(f) ? new TextAsset(File.ReadAllBytes(f)) { name = Path.GetFileName(path) } : null;
 		}
-		public static T Load<T>(string path) where T : Object => Load(path) as T;
 	}
 
-	public enum RuntimePlatform { WindowsEditor, OSXEditor, LinuxEditor, WindowsPlayer, OSXPlayer, LinuxPlayer, Android, IPhonePlayer }
+	public enum RuntimePlatform { Android }
 
-	public enum SystemLanguage
-	{
-		Afrikaans, Arabic, Chinese, ChineseSimplified, ChineseTraditional, Dutch, English, French, German, Indonesian,
-		Italian, Japanese, Korean, Portuguese, Russian, Spanish, Thai, Turkish, Vietnamese, Unknown
-	}
+	// The languages the game tells apart.
+	public enum SystemLanguage { Chinese, English, Japanese, Korean, Portuguese, Russian }
 
 	public static class Application
 	{
 		public static void LoadLevel(string name) => Host.LoadScene(name);
 		public static void LoadLevel(int index) => Host.LoadScene(Host.SceneName(index));
 		public static string loadedLevelName { get; internal set; } = "";
-		public static int loadedLevel { get; internal set; } = -1;
 		// The folder that holds Resources/.
 		public static string dataPath => Path.GetDirectoryName(Path.GetFullPath(Root).TrimEnd(Path.DirectorySeparatorChar));
 		static string Root => Resources.Root;
-		public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
+		public static RuntimePlatform platform => RuntimePlatform.Android;
 		// The device's language: setting UNITY_LANGUAGE (a SystemLanguage name), default English.
 		public static SystemLanguage systemLanguage { get; set; } =
 			Enum.TryParse(Environment.GetEnvironmentVariable("UNITY_LANGUAGE"), out SystemLanguage l) ? l : SystemLanguage.English;
@@ -187,18 +159,16 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) => Host.Log?.WriteLine(message);
-		public static void LogWarning(object message) => Host.Log?.WriteLine("Warning: " + message);
 		public static void LogError(object message) => Host.Log?.WriteLine("Error: " + message);
 	}
 
 	public static class Screen
 	{
-		public static int width { get; set; } = 720;
-		public static int height { get; set; } = 1280;
+		public static int height => 1280;
 	}
 
 	public static class SystemInfo
 	{
-		public static string deviceUniqueIdentifier { get; set; } = "standin-device-0001";
+		public static string deviceUniqueIdentifier => "standin-device-0001";
 	}
 }

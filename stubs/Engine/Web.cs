@@ -15,7 +15,7 @@ namespace UnityEngine
 		public void AddField(string fieldName, int i) => AddField(fieldName, i.ToString());
 	}
 
-	// GET, or a form-urlencoded POST with a form. Hosts named in UNITY_LOCAL_HOSTS go to 127.0.0.1 (same port);
+	// A form-urlencoded POST. Hosts named in UNITY_LOCAL_HOSTS go to 127.0.0.1 (same port);
 	// url stays as written. A coroutine that yields it resumes on a later frame, which waits for the answer.
 	public class WWW : IDisposable
 	{
@@ -25,7 +25,6 @@ namespace UnityEngine
 		string mError;
 		public readonly string url;
 
-		public WWW(string url) : this(url, (WWWForm)null) { }
 		public WWW(string url, WWWForm form)
 		{
 			this.url = url;
@@ -36,8 +35,7 @@ namespace UnityEngine
 		{
 			try
 			{
-				var req = new HttpRequestMessage(form == null ? HttpMethod.Get : HttpMethod.Post, Target(url));
-				if (form != null) req.Content = new FormUrlEncodedContent(form.fields);
+				var req = new HttpRequestMessage(HttpMethod.Post, Target(url)) { Content = new FormUrlEncodedContent(form.fields) };
 				using HttpResponseMessage resp = client.Send(req);
 				mBytes = resp.Content.ReadAsByteArrayAsync().GetAwaiter().GetResult();
 				if (!resp.IsSuccessStatusCode) mError = (int)resp.StatusCode + " " + resp.ReasonPhrase;
@@ -54,7 +52,6 @@ namespace UnityEngine
 		}
 
 		internal bool Wait() { task.Wait(); return true; }
-		public bool isDone => task.IsCompleted;
 		public string error { get { Wait(); return mError; } }
 		public byte[] bytes { get { Wait(); return mBytes; } }
 		public string text => Encoding.UTF8.GetString(bytes);
@@ -64,14 +61,9 @@ namespace UnityEngine
 	public class AndroidJavaObject : IDisposable
 	{
 		public AndroidJavaObject(string className, params object[] args) { }
-		public void Call(string methodName, params object[] args) { }
 		public T Call<T>(string methodName, params object[] args) => Make<T>();
-		public void CallStatic(string methodName, params object[] args) { }
 		public T CallStatic<T>(string methodName, params object[] args) => Make<T>();
-		public T Get<T>(string fieldName) => Make<T>();
 		public T GetStatic<T>(string fieldName) => Make<T>();
-		public void Set<T>(string fieldName, T value) { }
-		public void SetStatic<T>(string fieldName, T value) { }
 		public void Dispose() { }
 
 		// Java objects come back as further stand-ins; every other answer is the type's default.

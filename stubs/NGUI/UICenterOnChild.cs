@@ -6,7 +6,6 @@ public class UICenterOnChild : MonoBehaviour
 {
 	public delegate void OnCenterCallback(GameObject centeredObject);
 	public OnCenterCallback onCenter;
-	public float springStrength = 8f;
 
 	UIScrollView mScrollView;
 
@@ -45,7 +44,7 @@ public class UICenterOnChild : MonoBehaviour
 
 		Vector3 offset = panelTrans.InverseTransformPoint(closest.position) - panelTrans.InverseTransformPoint(centre);
 		offset.z = 0f;
-		SpringPanel.Begin(panel.gameObject, panelTrans.localPosition - offset, springStrength);
+		SpringPanel.Begin(panel.gameObject, panelTrans.localPosition - offset, 8f);
 		if (onCenter != null) onCenter(closest.gameObject);
 	}
 }

@@ -23,22 +23,13 @@ public static class StubServers
 
 	static List<Coupon> coupons;
 	static HttpListener couponServer;
-	static HttpListener crossshockServer;
 
 	public static void Start()
 	{
 		if (couponServer != null) return;
 		coupons = JsonSerializer.Deserialize<List<Coupon>>(File.ReadAllText(FindCouponFile()), new JsonSerializerOptions { IncludeFields = true });
 		couponServer = Listen("http://127.0.0.1:8089/", CouponCheck);
-		crossshockServer = Listen("http://127.0.0.1:9696/", form => "{\"Result\":1}");
-	}
-
-	public static void Stop()
-	{
-		if (couponServer == null) return;
-		couponServer.Close();
-		crossshockServer.Close();
-		couponServer = crossshockServer = null;
+		Listen("http://127.0.0.1:9696/", form => "{\"Result\":1}");
 	}
 
 	// Answers in the shape RankServer reads: StatusCode 1 = served; ResultCode 1 pays Gold_Amount and
