@@ -319,6 +319,9 @@ quit                          quit the app
 			LineRenderer trace = Host.Find("LineRenderer")?.GetComponent<LineRenderer>();
 			if (trace != null && trace.positionCount > 0) Out.WriteLine("  trace: " + string.Join(" ", trace.positions.Select(p => Pos(p))));
 		}
+		// What the play service (stand-in) was sent: achievements unlocked, the last score of each board.
+		GooglePlayManager play = GooglePlayManager.instance;
+		Out.WriteLine("  play service: achievements " + string.Join(" ", play.unlocked) + "  scores " + string.Join(" ", play.scores.Select(p => p.Key + "=" + p.Value)));
 		if (gi.backList.Count > 0) Out.WriteLine("  back list: " + string.Join(" ", gi.backList.Select(g => g == null ? "-" : g.name)));
 		// What is heard: the music (the start screen's or the shop's), a shop ball's sound, the last effect.
 		SoundManager sm = SoundManager.manager;

@@ -73,6 +73,8 @@ public static class Scenes
 		ui.ingametutorialWindow = Win<IngameTutorialWindow>(u, "IngameTutorial");
 		ui.CodeRegisterwindow = Win<CodeRegisterWindow>(u, "CodeRegisterWindow");
 		ui.timegiftWindow = Win<TimeGiftWindow>(u, "TimeGiftWindow");
+		ui.timegiftWindow.ballgo = Obj("ballgo", ui.timegiftWindow.gameObject, true);
+		ui.timegiftWindow.uiball = Obj("uiball", ui.timegiftWindow.ballgo, true, typeof(UISprite)).GetComponent<UISprite>();
 		ui.firstballWindow = Obj("firstball", u, false);
 		ui.quitWindow = Obj("QuitWindow", u, false, typeof(QuitWindow));
 		ui.masterSelectWindow = Obj("MasterSelectWindow", u, false, typeof(MasterSelectWindow));
@@ -102,6 +104,7 @@ public static class Scenes
 		Show("CouponButton", s, ui.CodeRegisterwindow.gameObject);
 		Show("StagePagesButton", s, pages);
 		Show("TrainingButton", s, training);
+		Show("NoADButton", s, noad);
 		Button("ToolButton", s, em.GetComponent<EventManager>(), "LOADTOOL");
 		Obj("PongBox", s, true, typeof(PongBox));
 		Obj("BallonBox", s, true, typeof(BallonBox));
@@ -183,6 +186,8 @@ public static class Scenes
 		shop.uiscrollview = ScrollView("ShopScrollView", shop.gameObject);
 		shop.scrollView = shop.uiscrollview.transform;
 		shop.grid = shop.uiscrollview.GetComponentInChildren<UIGrid>(true);
+		// Ball pages are laid out 144 apart, and the shop scrolls by the grid's cell width.
+		shop.grid.cellWidth = 144;
 		// The grid centres a drag on the nearest ball page (PongBG: its grid centre's callback).
 		shop.grid.gameObject.AddComponent<UICenterOnChild>();
 		shop.grid.gameObject.AddComponent<PongBG>();

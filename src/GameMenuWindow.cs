@@ -19,10 +19,12 @@ public class GameMenuWindow : MonoBehaviour
 		ispause = false;
 	}
 
-	// Play runs on at the ball speed; elsewhere (countdown, menus) at normal time.
+	// Play runs on at the ball speed; elsewhere (countdown, menus) at normal time. An open in-game
+	// tutorial keeps time stopped: its close starts play.
 	public void OnResume()
 	{
-		Time.timeScale = GameInstanse.Instance.state == GAME_STATE.GAME_PLAYING ? GameInstanse.Instance.pongspeed : 1f;
+		Time.timeScale = UIManager.Manager.ingametutorialWindow.gameObject.activeSelf ? 0f
+			: GameInstanse.Instance.state == GAME_STATE.GAME_PLAYING ? GameInstanse.Instance.pongspeed : 1f;
 		gameObject.SetActive(false);
 	}
 }

@@ -274,7 +274,7 @@ public class GameToolManager : MonoBehaviour {
 
 
     /// <summary>
-    /// Each line is "type,..."; 0-2 and 4-9 are brick colours, 3 a black hole, 1000 a ball.
+    /// Each line is "type,..."; 0-2 and 4-10 are brick colours, 3 a black hole, 1000 a ball.
     /// </summary>
     void spawn()
     {
@@ -308,6 +308,7 @@ public class GameToolManager : MonoBehaviour {
                 case "7":
                 case "8":
                 case "9":
+                case "10":
                     SetBrick(cString);
                     break;
                 case "1000":

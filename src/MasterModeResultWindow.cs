@@ -50,8 +50,7 @@ public class MasterModeResultWindow : MonoBehaviour {
 
 		/// <summary>
 		/// Agility rank thresholds in ascending order; the rank index is the highest threshold the
-		/// score reaches. The last entry (12000) is never reached by the loop below, so scores
-		/// above 11500 rank as 11500.
+		/// score reaches.
 		/// </summary>
 		private int[] m_mentno = new int[]{0, 50, 100, 150, 300, 450, 600, 750, 900, 1050, 1200, 1500, 1600, 1800, 2100, 2500, 3000, 3600, 4000, 4500, 5000, 5700, 6400, 7100, 7800, 8500, 9200, 10000, 11000, 11500, 12000};
 
@@ -141,7 +140,7 @@ public class MasterModeResultWindow : MonoBehaviour {
 		int index = 0;
 		// Stops at the first threshold above the score. For example a score of 1300 passes 1200,
 		// fails 1500 and gives index 1200.
-		for(int i = 0; i < m_mentno.Length-1; ++i)
+		for(int i = 0; i < m_mentno.Length; ++i)
 		{
 			if(score >= m_mentno[i])
 				index = m_mentno[i];
@@ -176,7 +175,7 @@ public class MasterModeResultWindow : MonoBehaviour {
         }
 
 		// Agility holds the threshold value itself, not its position, so agilityment and
-		// agilitylevel must be indexable by values up to 11500.
+		// agilitylevel must be indexable by values up to 12000.
 		GameInstanse.Instance.Agility = index;
 
 		agilityLabel.text = StringDataManager.Manager.agilityment [GameInstanse.Instance.Agility];

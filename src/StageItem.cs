@@ -22,8 +22,8 @@ public class StageItem : MonoBehaviour
 
 	void OnClick ()
 	{
-		// Only stages below 78 can be opened, and only while isNoAD is set.
-		if(StageNumber < 78 && GameInstanse.Instance.isNoAD == true)
+		// Only stages below 78 can be opened, and only once no-ads is bought (isADS).
+		if(StageNumber < 78 && GameInstanse.Instance.isADS == true)
 		{
 			GameInstanse.Instance.trainingStageNumber = StageNumber;
 			
@@ -47,7 +47,7 @@ public class StageItem : MonoBehaviour
 		{
 			SelectObj.SetActive(true);
 		}
-		if(GameInstanse.Instance.isNoAD == false)
+		if(GameInstanse.Instance.isADS == false)
 		{
 			lockSprite.SetActive(true);
 		}

@@ -51,9 +51,11 @@ public class TopMenuWindow : MonoBehaviour
 		centerGoldTA.enabled = true;
 	}
 
+	// Play (a countdown's start or the next round) brings the game bar back over the field.
 	public void StartGame()
 	{
 		buttons.SetActive(false);
+		UIManager.Manager.gameTopMenuWindow.gameObject.SetActive(true);
 	}
 
 	public void EndGame()

@@ -137,6 +137,7 @@ public class TutorialManager : MonoBehaviour
 	void Update()
 	{
 		GameStateUpate();
+		BackKeyUpdate();
 	}
 
 	/// <summary>

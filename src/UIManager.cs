@@ -61,7 +61,7 @@ public class UIManager : MonoBehaviour
 
 	/// <summary>
 	/// Hides (or shows) every window over the play field and drops hidden ones from the back list;
-	/// the two top bars and windows not listed (the start's popup ad) stay.
+	/// the menu top bar and windows not listed (the start's popup ad) stay.
 	/// </summary>
 	public void WindowVisible(bool flag)
 	{
@@ -71,7 +71,7 @@ public class UIManager : MonoBehaviour
 			masterModeResultWindowPopup.gameObject, masterModeResultWindow.gameObject, lotteryitemWindow.gameObject,
 			lotteryWindow.gameObject, storeWindow.gameObject, pongShopWindow.gameObject, mastermodeadWindow.gameObject,
 			masterSelectWindow, nextvideoWindow, clearcountWindow, stageclearWindow, quitWindow, nomoneyWindow,
-			CodeRegisterwindow.gameObject, ingametutorialWindow.gameObject
+			CodeRegisterwindow.gameObject, ingametutorialWindow.gameObject, gameTopMenuWindow.gameObject
 		};
 		for (int i = 0; i < windows.Length; i++)
 		{
@@ -191,7 +191,6 @@ public class UIManager : MonoBehaviour
 	public void OnHome()
 	{
 		Time.timeScale = 1f;
-		gameTopMenuWindow.gameObject.SetActive(false);
 		topmenumenu();
 		SoundManager.manager.SetSoundPlay(SOUND.BackGround, true);
 		// A run left from the game menu leaves its revive count and revive speed behind.

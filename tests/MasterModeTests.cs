@@ -60,6 +60,7 @@ public class MasterModeTests : GameTest
 		{
 			Assert.Equal(round, G.mastermodecount);
 			Assert.Equal(stages[round - 1], G.stageNumber);
+			Assert.True(Active("GameTopMenuWindow"), "bar round " + round);
 			ClearRound();
 		}
 		int score = G.Score;
@@ -177,7 +178,7 @@ public class MasterModeTests : GameTest
 	[Theory]
 	[InlineData(MASTER_MODE.HUMAN, 1300, 1300, 1200, 1300)]
 	[InlineData(MASTER_MODE.HUMAN, 899, 899, 750, 1000)]
-	[InlineData(MASTER_MODE.HUMAN, 20000, 20000, 11500, 20000)]
+	[InlineData(MASTER_MODE.HUMAN, 20000, 20000, 12000, 20000)]
 	[InlineData(MASTER_MODE.ALIEN, 3000, 5000, 5000, 5000)]
 	[InlineData(MASTER_MODE.GOD, 0, 7000, 6400, 7000)]
 	public void ResultAddsTheModeBonusRanksTheScoreAndKeepsTheBest(MASTER_MODE mode, int played, int shown, int agility, int best)

@@ -84,6 +84,10 @@ public class ScreensTests : GameTest
 		Assert.True(Active("IngameTutorial"));
 		Assert.Equal("ingametutorial1", UIManager.manager.ingametutorialWindow.image.spriteName);
 		Assert.Equal(0f, Time.timeScale);
+		// Leaving and resuming from the game menu keeps play stopped behind the tutorial.
+		Do("pause", "resume", "tap ResumeButton");
+		Assert.True(Active("IngameTutorial"));
+		Assert.Equal(0f, Time.timeScale);
 		Do("tap CloseButton");
 		Assert.False(Active("IngameTutorial"));
 		Assert.Equal(G.pongspeed, Time.timeScale);
@@ -159,7 +163,7 @@ public class ScreensTests : GameTest
 		StageItem one = Host.Find("Training1").GetComponent<StageItem>();
 		Assert.True(one.lockSprite.activeSelf);
 		Assert.Equal(GAME_STATE.GAME_WAITING, G.state);
-		G.isNoAD = true;
+		G.isADS = true;
 		Do("tap CloseButton", "tap TrainingButton");
 		Assert.False(one.lockSprite.activeSelf);
 		Assert.True(Host.Find("Training78").GetComponent<StageItem>().lockSprite.activeSelf);

@@ -122,7 +122,8 @@ public class TutorialCreditsTests : GameTest
 	}
 
 	// Leaving through the exit popup before the clear keeps the tutorial unfinished: the next start
-	// opens it again. The popup stops time and its close button starts it at the tutorial's speed.
+	// opens it again. The popup stops time and its close button starts it at the tutorial's speed;
+	// the back key opens and closes it too.
 	[Fact]
 	public void TutorialLeftEarlyOpensAgainAndTheExitPopupPausesTime()
 	{
@@ -134,6 +135,10 @@ public class TutorialCreditsTests : GameTest
 		Do("tap CloseButton");
 		Assert.False(Active("ExitWindow"));
 		Assert.Equal(1f, Time.timeScale);
+		Do("back");
+		Assert.True(Active("ExitWindow"));
+		Do("back");
+		Assert.False(Active("ExitWindow"));
 		Do("tap ExitPopupButton", "tap HomeButton");
 		Assert.Equal("InGameScene", Application.loadedLevelName);
 		Assert.Equal(1f, Time.timeScale);
