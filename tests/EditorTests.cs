@@ -273,13 +273,15 @@ public class EditorTests : GameTest, IDisposable
 	{
 		Editor();
 		Directory.CreateDirectory("Stages");
-		File.WriteAllText("Stages/two.bytes", "1000,250,0,0,-3,0\r\n1000,300,90,2,-4\r\n1,1,1,0,2,0,0,0,0,0\r\n");
+		File.WriteAllText("Stages/two.bytes", "1000,250,0,0,-3,0\r\n1000,300,90,2,-4\r\n1,1,1,0,2,0,0,0,0,0\r\n10,0,2,0,0,0,0,0,0,0\r\n");
 		Do("type StageName two", "tap LoadButton");
 		Assert.Equal("불러오기를 완료 하였습니다.", Message);
 		Assert.Equal(2, T.balls.Count(b => b.activeSelf));
 		Assert.Equal(new Vector3(2, -4, 0), Pos(T.balls[1]));
 		Assert.Equal(("300", "90"), (Field("BallSpeed1"), Field("BallAngle1")));
 		Assert.Equal((1, 2), (B(0).color, B(0).brickSizeType));
+		// Colour 10, the sixth tool's variant, comes back as the others do.
+		Assert.Equal(10, B(1).color);
 		Do("tap ClearButton");
 		Assert.Empty(Placed);
 		Assert.Equal("블럭이 전부삭제 되었습니다.", Message);

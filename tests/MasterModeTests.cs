@@ -76,6 +76,7 @@ public class MasterModeTests : GameTest
 
 		// Retry after the full clear goes back to the mode menu, Alien now open.
 		Do("tap RetryButton");
+		Assert.False(Active("GameTopMenuWindow"));
 		Assert.Equal("alian_agility", UI.masterSelectWindow.GetComponent<MasterSelectWindow>().AlienlabelSP.spriteName);
 		Do("tap AlienButton", "wait 5");
 		Assert.Equal(MASTER_MODE.ALIEN, G.master_mode);
