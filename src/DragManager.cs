@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 /// <summary>
 /// Left-button drag of placed objects, only while no placement tool is selected, and copies the
 /// released ball's position into its X/Y input fields.
@@ -49,8 +50,8 @@ public class DragManager : MonoBehaviour {
                 if (target.CompareTag("Ball"))
                 {
                     Vector2 ballPos = target.transform.position;
-                    ballPosInputX[0].value = ballPos.x.ToString();
-                    ballPosInputY[0].value = ballPos.y.ToString();
+                    ballPosInputX[0].value = ballPos.x.ToString(CultureInfo.InvariantCulture);
+                    ballPosInputY[0].value = ballPos.y.ToString(CultureInfo.InvariantCulture);
                 }
             }
             if (target != null)
@@ -58,8 +59,8 @@ public class DragManager : MonoBehaviour {
                 if (target.CompareTag("Balltwo"))
                 {
                     Vector2 ballPos = target.transform.position;
-                    ballPosInputX[1].value = ballPos.x.ToString();
-                    ballPosInputY[1].value = ballPos.y.ToString();
+                    ballPosInputX[1].value = ballPos.x.ToString(CultureInfo.InvariantCulture);
+                    ballPosInputY[1].value = ballPos.y.ToString(CultureInfo.InvariantCulture);
                 }
             }
             if (target != null)
@@ -67,8 +68,8 @@ public class DragManager : MonoBehaviour {
                 if (target.CompareTag("Ballthree"))
                 {
                     Vector2 ballPos = target.transform.position;
-                    ballPosInputX[2].value = ballPos.x.ToString();
-                    ballPosInputY[2].value = ballPos.y.ToString();
+                    ballPosInputX[2].value = ballPos.x.ToString(CultureInfo.InvariantCulture);
+                    ballPosInputY[2].value = ballPos.y.ToString(CultureInfo.InvariantCulture);
                 }
             }
             mouseState = false;

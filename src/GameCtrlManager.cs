@@ -69,8 +69,8 @@ public class GameCtrlManager : MonoBehaviour {
 	}
 
 	public void LoadData() {
-		// Stage 70 having stat 2 marks stage 71 as stat 1 on every load, so the step repeats each
-		// time and does not depend on earlier saves.
+		// Stage 70 having stat 2 opens stage 71 on every load; a stage 71 already cleared stays
+		// cleared.
 		StageSaveData chapter6_5 = null;
 		chapter6_5 = Singleton<StageSaveDataManager>.Inst.GetData(70);
 		if (chapter6_5 == null)
@@ -82,7 +82,7 @@ public class GameCtrlManager : MonoBehaviour {
 			// object whenever stage 70 exists.
 			StageSaveData chapter7_1 = Singleton<StageSaveDataManager>.Inst.GetData(71);
             chapter7_1.id = 71;
-			chapter7_1.stat = 1;
+			chapter7_1.stat = System.Math.Max(chapter7_1.stat, 1);
 			Singleton<StageSaveDataManager>.Inst.SaveData (71, chapter7_1);
 		}
 
@@ -153,20 +153,16 @@ public class GameCtrlManager : MonoBehaviour {
 		SaveGodClear ();
 	}
 
-	/// <summary>
-	/// The clear flags are always written as true, whatever the current field value is, so once
-	/// SaveData runs they stay set.
-	/// </summary>
 	public void SaveHumanClear() {
-		PlayerPrefs.SetString ("IS_HUMAN_CLEAR", GlobalFunction.GetBoolToString (true));		
+		PlayerPrefs.SetString ("IS_HUMAN_CLEAR", GlobalFunction.GetBoolToString (GameInstanse.Instance.ishumanclear));		
 	}
 
 	public void SaveAlienClear() {
-		PlayerPrefs.SetString ("IS_ALIEN_CLEAR", GlobalFunction.GetBoolToString (true));		
+		PlayerPrefs.SetString ("IS_ALIEN_CLEAR", GlobalFunction.GetBoolToString (GameInstanse.Instance.isalienclear));		
 	}
 
 	public void SaveGodClear() {
-		PlayerPrefs.SetString ("IS_GOD_CLEAR", GlobalFunction.GetBoolToString (true));		
+		PlayerPrefs.SetString ("IS_GOD_CLEAR", GlobalFunction.GetBoolToString (GameInstanse.Instance.isgodclear));		
 	}
 
 	public void Saveingametuto() {

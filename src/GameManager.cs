@@ -246,6 +246,7 @@ public class GameManager : MonoBehaviour
                             else
                             {
                                 GameInstanse.Instance.ishumanclear = true;
+                                GameCtrlManager.manager.SaveHumanClear();
                                 UIManager.manager.masterModeClearResult();
                             }
                             break;
@@ -257,6 +258,7 @@ public class GameManager : MonoBehaviour
                             else
                             {
                                 GameInstanse.Instance.isalienclear = true;
+                                GameCtrlManager.manager.SaveAlienClear();
                                 UIManager.manager.masterModeClearResult();
                             }
                             break;
@@ -269,6 +271,7 @@ public class GameManager : MonoBehaviour
                             else
                             {
                                 GameInstanse.Instance.isgodclear = true;
+                                GameCtrlManager.manager.SaveGodClear();
                                 UIManager.manager.masterModeClearResult();                              
                             }
                             break;

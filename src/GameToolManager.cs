@@ -2,6 +2,7 @@ using UnityEngine;
 using System.IO;
 using System.Text;
 using System.Collections.Generic;
+using System.Globalization;
 /// <summary>
 /// Editor controller: right-click editing, ball setup from input fields, and the stage text format
 /// shared by save, load and play-test.
@@ -119,7 +120,7 @@ public class GameToolManager : MonoBehaviour {
             print(angle);
                             
             ToolInstance.Instance.ballangle[isBallAngle - 1] = angle;
-            ballAngleInput[isBallAngle-1].value = angle.ToString();
+            ballAngleInput[isBallAngle-1].value = angle.ToString(CultureInfo.InvariantCulture);
         }
 
     }
@@ -345,27 +346,27 @@ public class GameToolManager : MonoBehaviour {
         
         if (bposx0Input != null && bposy0Input != null)
         {
-            ToolInstance.Instance.balls[0].transform.position = new Vector2(float.Parse(bposx0Input), float.Parse(bposy0Input));
+            ToolInstance.Instance.balls[0].transform.position = new Vector2(float.Parse(bposx0Input, CultureInfo.InvariantCulture), float.Parse(bposy0Input, CultureInfo.InvariantCulture));
         }
         if(bposx1Input != null && bposy1Input != null)
         {
-            ToolInstance.Instance.balls[1].transform.position = new Vector2(float.Parse(bposx1Input), float.Parse(bposy1Input));
+            ToolInstance.Instance.balls[1].transform.position = new Vector2(float.Parse(bposx1Input, CultureInfo.InvariantCulture), float.Parse(bposy1Input, CultureInfo.InvariantCulture));
         }
         if (bposx2Input != null && bposy2Input != null)
         {
-            ToolInstance.Instance.balls[2].transform.position = new Vector2(float.Parse(bposx2Input), float.Parse(bposy2Input));
+            ToolInstance.Instance.balls[2].transform.position = new Vector2(float.Parse(bposx2Input, CultureInfo.InvariantCulture), float.Parse(bposy2Input, CultureInfo.InvariantCulture));
         }
         if(bangle0Input != null && bangle0Input != string.Empty)
         {
-            ToolInstance.Instance.ballangle[0] = float.Parse(GlobalFunction.getStringReplace(bangle0Input));
+            ToolInstance.Instance.ballangle[0] = float.Parse(GlobalFunction.getStringReplace(bangle0Input), CultureInfo.InvariantCulture);
         }
         if (bangle1Input != null)
         {
-            ToolInstance.Instance.ballangle[1] = float.Parse(GlobalFunction.getStringReplace(bangle1Input));
+            ToolInstance.Instance.ballangle[1] = float.Parse(GlobalFunction.getStringReplace(bangle1Input), CultureInfo.InvariantCulture);
         }
         if (bangle2Input != null)
         {
-            ToolInstance.Instance.ballangle[2] = float.Parse(GlobalFunction.getStringReplace(bangle2Input));
+            ToolInstance.Instance.ballangle[2] = float.Parse(GlobalFunction.getStringReplace(bangle2Input), CultureInfo.InvariantCulture);
         }
         if(rayselectInput != null)
         {
@@ -386,11 +387,11 @@ public class GameToolManager : MonoBehaviour {
         }
         if(copybrickxInput != null)
         {
-            copyx = float.Parse(copybrickxInput);
+            copyx = float.Parse(copybrickxInput, CultureInfo.InvariantCulture);
         }
         if (copybrickyInput != null)
         {
-            copyy = float.Parse(copybrickyInput);
+            copyy = float.Parse(copybrickyInput, CultureInfo.InvariantCulture);
         }
 
     }
@@ -429,7 +430,7 @@ public class GameToolManager : MonoBehaviour {
         ballPosInputX[spawnball].value = strs[3];
         ballPosInputY[spawnball].value = strs[4];
 
-        ToolInstance.Instance.balls[spawnball].transform.position = new Vector2(float.Parse(strs[3]), float.Parse(strs[4]));
+        ToolInstance.Instance.balls[spawnball].transform.position = new Vector2(float.Parse(strs[3], CultureInfo.InvariantCulture), float.Parse(strs[4], CultureInfo.InvariantCulture));
         ToolInstance.Instance.balls[spawnball].SetActive(true);
         // Only the first ball line carries the wall value, read by attachWall.
         if (spawnball == 0)
@@ -444,14 +445,14 @@ public class GameToolManager : MonoBehaviour {
     private void SetBrick(string[] strs)
     {
         int color = int.Parse(strs[0]);
-        float x = float.Parse(strs[1]);
-        float y = float.Parse(strs[2]);
-        float angle = float.Parse(strs[3]);
+        float x = float.Parse(strs[1], CultureInfo.InvariantCulture);
+        float y = float.Parse(strs[2], CultureInfo.InvariantCulture);
+        float angle = float.Parse(strs[3], CultureInfo.InvariantCulture);
         int sizeType = int.Parse(strs[4]);
         int moveDir = int.Parse(strs[5]);
-        float moveSpeed = float.Parse(strs[6]);
+        float moveSpeed = float.Parse(strs[6], CultureInfo.InvariantCulture);
         int rotateDir = int.Parse(strs[7]);
-        float rotateSpeed = float.Parse(strs[8]);
+        float rotateSpeed = float.Parse(strs[8], CultureInfo.InvariantCulture);
         int hp = int.Parse(strs[9]);
         GameObject temp = (GameObject)Instantiate(brick, new Vector3(x, y, 0), Quaternion.identity);
         Brick thisBrick = temp.GetComponent<Brick>();
@@ -470,8 +471,8 @@ public class GameToolManager : MonoBehaviour {
 
     private void SetBlackHole(string[] strs)
     {
-        float x = float.Parse(strs[1]);
-        float y = float.Parse(strs[2]);
+        float x = float.Parse(strs[1], CultureInfo.InvariantCulture);
+        float y = float.Parse(strs[2], CultureInfo.InvariantCulture);
         // Field 4 holds the hole id; the save writes it in the brick size slot.
         int id = int.Parse(strs[4]);
         
@@ -542,7 +543,7 @@ public class GameToolManager : MonoBehaviour {
 
     /// <summary>
     /// Builds the stage text: ball 0 with wall value, balls 1..saveball-1, then one line per brick.
-    /// Floats use the current culture's formatting.
+    /// Floats are written with a point, whatever the machine's culture.
     /// </summary>
     void GetInfoDataPath()
     {
@@ -554,8 +555,8 @@ public class GameToolManager : MonoBehaviour {
         data += "1000,";
         data += GlobalFunction.getStringReplace(ballSpeedInput[0].label.text)+ ",";
         data += GlobalFunction.getStringReplace(ballAngleInput[0].label.text) + ",";
-        data += ToolInstance.Instance.balls[0].transform.position.x + ",";
-        data += ToolInstance.Instance.balls[0].transform.position.y + ",";
+        data += ToolInstance.Instance.balls[0].transform.position.x.ToString(CultureInfo.InvariantCulture) + ",";
+        data += ToolInstance.Instance.balls[0].transform.position.y.ToString(CultureInfo.InvariantCulture) + ",";
         data += attachWall.currentValue.ToString();
         data += "\n";
         for (int i = 1; i < ToolInstance.Instance.saveball; i++)
@@ -563,8 +564,8 @@ public class GameToolManager : MonoBehaviour {
             data += "1000,";
             data += GlobalFunction.getStringReplace(ballSpeedInput[i].label.text) + ",";
             data += GlobalFunction.getStringReplace(ballAngleInput[i].label.text) + ",";
-            data += ToolInstance.Instance.balls[i].transform.position.x + ",";
-            data += ToolInstance.Instance.balls[i].transform.position.y + "\n";
+            data += ToolInstance.Instance.balls[i].transform.position.x.ToString(CultureInfo.InvariantCulture) + ",";
+            data += ToolInstance.Instance.balls[i].transform.position.y.ToString(CultureInfo.InvariantCulture) + "\n";
         }
 
         print("length : "+ToolInstance.Instance.bricks.Count);
@@ -572,8 +573,8 @@ public class GameToolManager : MonoBehaviour {
         {
             Brick temp = ToolInstance.Instance.bricks[i].GetComponent<Brick>();
             data += temp.color + ",";
-            data += temp.transform.position.x + ",";
-            data += temp.transform.position.y + ",";
+            data += temp.transform.position.x.ToString(CultureInfo.InvariantCulture) + ",";
+            data += temp.transform.position.y.ToString(CultureInfo.InvariantCulture) + ",";
 
             // Colour 3 marks a black hole: angle written as 0 and size replaced by hole id.
             if (temp.color == 3)
@@ -583,13 +584,13 @@ public class GameToolManager : MonoBehaviour {
             }
             else
             {
-                data += temp.transform.rotation.eulerAngles.z + ",";
+                data += temp.transform.rotation.eulerAngles.z.ToString(CultureInfo.InvariantCulture) + ",";
                 data += temp.brickSizeType + ",";
             }
             data += temp.MoveDir + ",";
-            data += temp.MoveSpeed + ",";
+            data += temp.MoveSpeed.ToString(CultureInfo.InvariantCulture) + ",";
             data += temp.RotateDir + ",";
-            data += temp.RotateSpeed + ",";
+            data += temp.RotateSpeed.ToString(CultureInfo.InvariantCulture) + ",";
             data += temp.hp;
             data += '\n';
         }

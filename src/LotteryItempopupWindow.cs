@@ -114,6 +114,7 @@ public class LotteryItempopupWindow : MonoBehaviour
 
 	public void twitter ()
 	{
+		isscreenshot = true;
 		GameInstanse.Instance.facebookposition = facebookposition.LotteryItempopupWindow;
 		Singleton<Plugins>.Inst.Social.FBPostMessage();
 	}
@@ -256,15 +257,15 @@ public class LotteryItempopupWindow : MonoBehaviour
 		
 		int x1 = (int)pos1.x;
 		
-		// Both subtractions cancel, so y1 is just pos2.y; screenx marks the lower-left and screeny
-		// the upper-right corner of the capture area.
+		// Both subtractions cancel, so y1 is just pos2.y; screenx marks the upper-left and screeny
+		// the lower-right corner of the capture area.
 		int y1 = Screen.height - (Screen.height - (int)pos2.y);
 		
 		int x2 = (int)pos2.x;
 		
 		int y2 = Screen.height - (Screen.height - (int)pos1.y);
 		
-		// Example: corners at (100,200) and (500,800) give a 400 by 600 capture.
+		// Example: screenx at (100,800) and screeny at (500,200) give a 400 by 600 capture.
 		int w = x2 - x1;
 		
 		int h = y2 - y1;
@@ -297,13 +298,13 @@ public class LotteryItempopupWindow : MonoBehaviour
 	{
 		if(flags)
 		{
-			if(GameInstanse.Instance.isscreenshot)
+			// After a share, stores when the app left the foreground so the resume branch can tell
+			// whether time was spent away sharing.
+			if(isscreenshot)
 			{
-				GameInstanse.Instance.isscreenshot = false;
+				isscreenshot = false;
+				PlayerPrefs.SetString("screenshottime", DateTime.Now.ToString());
 			}
-			// Stores when the app left the foreground so the resume branch can tell whether time
-			// was spent away sharing.
-			PlayerPrefs.SetString("screenshottime", DateTime.Now.ToString());
 		}
 		else
 		{
@@ -312,6 +313,7 @@ public class LotteryItempopupWindow : MonoBehaviour
 				string timestr = PlayerPrefs.GetString("screenshottime");
 				if(timestr.Length > 0)
 				{
+					PlayerPrefs.SetString("screenshottime", string.Empty);
 					// The app must have been away for more than 6 seconds for the share to count.
 					TimeSpan timespan = new TimeSpan( 0, 0, 6 );
 					DateTime day1 = DateTime.Parse(timestr).Add(timespan);

@@ -304,6 +304,7 @@ public class MasterModeResultWindow : MonoBehaviour {
 
 	public void twitter()
 	{
+		isscreenshot = true;
         GameInstanse.Instance.facebookposition = facebookposition.MasterModeResultWindow;
         Singleton<Plugins>.Inst.Social.FBPostMessage ();
     }
@@ -350,11 +351,12 @@ public class MasterModeResultWindow : MonoBehaviour {
 	void OnApplicationPause(bool flags){
 		
 		if(flags){
-			if(GameInstanse.Instance.isscreenshot)
+			// Only a leave that follows a share stamps the time.
+			if(isscreenshot)
 			{
-				GameInstanse.Instance.isscreenshot = false;
+				isscreenshot = false;
+				PlayerPrefs.SetString("screenshottime", System.DateTime.Now.ToString());
 			}
-			PlayerPrefs.SetString("screenshottime", System.DateTime.Now.ToString());
 			
 		}
 		else{
@@ -364,6 +366,7 @@ public class MasterModeResultWindow : MonoBehaviour {
 				string time = 	PlayerPrefs.GetString("screenshottime");
 				if(time.Length > 0)
 				{
+					PlayerPrefs.SetString("screenshottime", string.Empty);
 					
 					// The share reward needs more than 6 seconds between the stored time and now.
 					System.TimeSpan timespan = new System.TimeSpan(0, 0, 6);

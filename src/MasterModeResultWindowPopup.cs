@@ -106,13 +106,14 @@ public class MasterModeResultWindowPopup : MonoBehaviour {
 		else
 		{
 			goldlabel.text = ngold.ToString();
+			isfree = false;
 		}
 		
 		flag = false;
 		
 		int mastercount = GameInstanse.Instance.mastermodecount;
-		// A clear at stage 50 records the mode clear, reports its achievement and closes the popup
-		// without offering a revive.
+		// A clear at stage 50 reports its achievement and closes the popup without offering a
+		// revive; GameManager marks and saves the mode clear as the popup closes.
 		if(mastercount == 50 && GameInstanse.Instance.ismasterclear)
 		{ 
 			switch(GameInstanse.Instance.master_mode)
@@ -293,6 +294,9 @@ public class MasterModeResultWindowPopup : MonoBehaviour {
 	}
 	public void relivebutton()
 	{
+		// Speed state changes only when the player can afford the revive.
+		if(GameInstanse.Instance.currentGold >= ngold)
+		{
 		GameInstanse.Instance.isrelive =  true;
 		if(GameInstanse.Instance.relivespeedcount < 3)
 			GameInstanse.Instance.relivespeedcount++;
@@ -306,10 +310,6 @@ public class MasterModeResultWindowPopup : MonoBehaviour {
 					GameInstanse.Instance.relivespeed = 0.82f;
 					break;
 			}
-		// Speed state is changed before the gold check, so it changes even when the player cannot
-		// afford the revive.
-		if(GameInstanse.Instance.currentGold >= ngold)
-		{
 			UIManager.manager.buttonxWindow.gameObject.SetActive (true);
 			GameCtrlManager.manager.SaveAddGold (ngold * -1);
 			UIManager.manager.topMenuWindow.CenterSetTweenGold (ngold, false, new Vector3( -125f, 20f, 0f), new Vector3(-125f, 60f, 0f) );
@@ -476,12 +476,10 @@ public class MasterModeResultWindowPopup : MonoBehaviour {
 					GameInstanse.Instance.relivespeedcount++;
 				switch(GameInstanse.Instance.master_mode)
 				{
-				case MASTER_MODE.HUMAN:
-					// Here HUMAN gets 0.72 and ALIEN 0.82, the reverse of the Vungle and coin
-					// revive paths.
+				case MASTER_MODE.ALIEN:
 					GameInstanse.Instance.relivespeed = 0.72f;
 					break;
-				case MASTER_MODE.ALIEN:
+				case MASTER_MODE.HUMAN:
 				case MASTER_MODE.GOD:
 					GameInstanse.Instance.relivespeed = 0.82f;
 					break;

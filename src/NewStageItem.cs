@@ -156,11 +156,11 @@ public class NewStageItem : MonoBehaviour
                 stagetextgo.SetActive (true);
             } else if (data.stat == (int)STAGE_STAT.OPEN) {
                 noclear.SetActive (false);
-                clear.SetActive (true);
+                clear.SetActive (false);
                 stagetextgo.SetActive (true);
             } else {
                 noclear.SetActive (true);
-                clear.SetActive (true);
+                clear.SetActive (false);
                 stagetextgo.SetActive (false);
             }
         }
@@ -234,6 +234,7 @@ public class NewStageItem : MonoBehaviour
     void OnClick ()
     {
         if (flag) {
+            flag = false;
             Partytrack.sendEvent ("stagemodestart" + stageId);
             StartCoroutine (waitscale ());
         } else {
@@ -284,7 +285,6 @@ public class NewStageItem : MonoBehaviour
         
         // Loads the brick layout before the state is switched to the countdown.
         GameInstanse.Instance.brickString = FileManager.Manager.LoadFileToString (FileManager.Manager.GetDataPath ((int) MASTER_MODE.NONE, stagenumber.ToString ()));
-        flag = false;
         UIManager.manager.selectWindow.changeClipping (false);
         StageSaveData saveDatastage = Singleton<StageSaveDataManager>.Inst.GetData (no+1);
         GameInstanse.Instance.state = GAME_STATE.GAME_COUNT;

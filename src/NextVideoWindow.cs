@@ -14,6 +14,10 @@ public class NextVideoWindow : MonoBehaviour
         Invoke("st", 3f);
 	}
 
+	void OnDisable () {
+        CancelInvoke("st");
+	}
+
     void st()
     {
         CancelInvoke("st");

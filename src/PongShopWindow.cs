@@ -92,7 +92,8 @@ public class PongShopWindow : MonoBehaviour
 	public void reset()
 	{
 		// Every pass touches the same item, items[currentPage], so this only clears the current
-		// page; it throws while currentPage is still -1.
+		// page; it throws while currentPage is still -1. No page is selected afterwards, so the next
+		// SetScroll selects the page under the scroll again.
 		for(int i = 0; i < pongs.Count; i++)
 		{
 			PongItem pi = items[currentPage].GetComponent<PongItem>();
@@ -106,6 +107,7 @@ public class PongShopWindow : MonoBehaviour
 			pi.ballbasego.transform.localPosition = Vector3.zero;
 			pi.hide.SetActive(false);
 		}
+		currentPage = -1;
 	}
 	
 	//-------------------------------------------------------------------

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// Builds a stage from GameInstanse.brickString, one object a line (the format GameToolManager
@@ -45,9 +46,9 @@ public class Spawn : MonoBehaviour {
 	{
 		GameObject obj = BallManager.Manager.balls[GameInstanse.Instance.ballList.Count];
 		BallMoveA move = obj.GetComponent<BallMoveA>();
-		move.speed = float.Parse(strs[1]);
-		move.angle = float.Parse(strs[2]);
-		move.startPos = new Vector3(float.Parse(strs[3]), float.Parse(strs[4]), obj.transform.position.z);
+		move.speed = float.Parse(strs[1], CultureInfo.InvariantCulture);
+		move.angle = float.Parse(strs[2], CultureInfo.InvariantCulture);
+		move.startPos = new Vector3(float.Parse(strs[3], CultureInfo.InvariantCulture), float.Parse(strs[4], CultureInfo.InvariantCulture), obj.transform.position.z);
 		obj.transform.position = move.startPos;
 
 		// Only the first ball line carries the wall value.
@@ -60,7 +61,7 @@ public class Spawn : MonoBehaviour {
 
 	void SetBlackHole(string[] strs)
 	{
-		Vector3 pos = new Vector3(float.Parse(strs[1]), float.Parse(strs[2]), 0);
+		Vector3 pos = new Vector3(float.Parse(strs[1], CultureInfo.InvariantCulture), float.Parse(strs[2], CultureInfo.InvariantCulture), 0);
 		GameObject obj = (GameObject)Instantiate(blackHole, pos, Quaternion.identity);
 		obj.GetComponent<BlackHole>().SetBlackHole(int.Parse(strs[4]));
 		GameInstanse.Instance.blackHoleList.Add(obj);
@@ -69,13 +70,13 @@ public class Spawn : MonoBehaviour {
 	void SetBrick(string[] strs)
 	{
 		int color = int.Parse(strs[0]);
-		Vector3 pos = new Vector3(float.Parse(strs[1]), float.Parse(strs[2]), 0);
-		float angle = float.Parse(strs[3]);
+		Vector3 pos = new Vector3(float.Parse(strs[1], CultureInfo.InvariantCulture), float.Parse(strs[2], CultureInfo.InvariantCulture), 0);
+		float angle = float.Parse(strs[3], CultureInfo.InvariantCulture);
 		int sizeType = int.Parse(strs[4]);
 		int moveDir = int.Parse(strs[5]);
-		float moveSpeed = float.Parse(strs[6]);
+		float moveSpeed = float.Parse(strs[6], CultureInfo.InvariantCulture);
 		int rotateDir = int.Parse(strs[7]);
-		float rotateSpeed = float.Parse(strs[8]);
+		float rotateSpeed = float.Parse(strs[8], CultureInfo.InvariantCulture);
 		int hp = int.Parse(strs[9]);
 
 		GameObject obj = (GameObject)Instantiate(brick, pos, Quaternion.identity);

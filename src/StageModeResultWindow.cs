@@ -504,17 +504,17 @@ public class StageModeResultWindow : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Leaving the app stores a timestamp. Coming back more than 6 seconds later pays 5000 gold, up
-	/// to 3 times in total (sharecount). The stamp is written with DateTime.ToString and read back
-	/// with DateTime.Parse, so both use the current culture.
+	/// Leaving the app after a share stores a timestamp. Coming back more than 6 seconds later pays
+	/// 5000 gold, up to 3 times in total (sharecount); each stamp is used once. The stamp is written
+	/// with DateTime.ToString and read back with DateTime.Parse, so both use the current culture.
 	/// </summary>
 	void OnApplicationPause(bool flag)
 	{
 		if (flag) {
 			if (GameInstanse.Instance.isscreenshot) {
 				GameInstanse.Instance.isscreenshot = false;
+				PlayerPrefs.SetString("screenshottime", DateTime.Now.ToString());	
 			}
-			PlayerPrefs.SetString("screenshottime", DateTime.Now.ToString());	
 		}
 		else {
 			
@@ -523,6 +523,7 @@ public class StageModeResultWindow : MonoBehaviour
 				string _timewater = PlayerPrefs.GetString("screenshottime");
 				
 				if (_timewater.Length > 0) {
+					PlayerPrefs.SetString("screenshottime", string.Empty);
 					TimeSpan cooltime = new TimeSpan(0, 0, 6);
 					
 					DateTime fixedTime = DateTime.Parse(_timewater).Add(cooltime);

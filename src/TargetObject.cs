@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 ///  目标物体，生成的砖块会跟着鼠标移动
@@ -103,10 +104,10 @@ public class TargetObject : MonoBehaviour
 
 		// 初始化变速按钮的文字信息
 		brickMoveDirInput.value = ToolInstance.Instance.targetMoveDir.ToString();
-		brickMoveSpeedInput.value = ToolInstance.Instance.targetMoveSpeed.ToString();
+		brickMoveSpeedInput.value = ToolInstance.Instance.targetMoveSpeed.ToString(CultureInfo.InvariantCulture);
 		brickRotateDirInput.value = ToolInstance.Instance.targetRotateDir.ToString();
-		brickRotateSpeedInput.value = ToolInstance.Instance.targetRotateSpeed.ToString();
-		angleInput.value = ToolInstance.Instance.angle.ToString();
+		brickRotateSpeedInput.value = ToolInstance.Instance.targetRotateSpeed.ToString(CultureInfo.InvariantCulture);
+		angleInput.value = ToolInstance.Instance.angle.ToString(CultureInfo.InvariantCulture);
 		hpInput.value = ToolInstance.Instance.targetHp.ToString();
 
 		isInit = true;
@@ -134,12 +135,13 @@ public class TargetObject : MonoBehaviour
     /// </summary>
     public void ChangeTarget()
     {
-        // Every preview is hidden first so at most one entry of targetList is active after a
-        // change.
+        // Every preview is hidden and dropped first so at most one entry of targetList is active
+        // after a change, and none for the trace tools.
         for (int i = 0; i < targetList.Length; i++)
         {
             targetList[i].SetActive(false);
         }
+        SelectTarget = null;
 
 
         // A negative targetNumber means no tool is selected; 100 traces a ball path, 200 clears
@@ -172,6 +174,9 @@ public class TargetObject : MonoBehaviour
             Vector3 dir = new Vector3(Mathf.Sin(angle), Mathf.Cos(angle), 0);
 
             Linepos.Add(ToolInstance.Instance.balls[ToolInstance.Instance.ballrayselect - 1].transform.position);
+            // The trace starts at the ball, so a first sweep that hits nothing new ends it there.
+            m_position = ToolInstance.Instance.balls[ToolInstance.Instance.ballrayselect - 1].transform.position;
+            m_results = dir;
 
             Guide(ToolInstance.Instance.balls[ToolInstance.Instance.ballrayselect - 1].transform.position, dir);
             
@@ -289,14 +294,15 @@ public class TargetObject : MonoBehaviour
 		if(SelectTarget != null && SelectTarget.CompareTag("Brick")
 		   && ToolInstance.Instance.bricktype == 1
 		   && ToolInstance.Instance.targetNumber != 7
-		   && ToolInstance.Instance.targetNumber != 8)
+		   && ToolInstance.Instance.targetNumber != 8
+		   && ToolInstance.Instance.targetNumber != 9)
 		{
 			Brick brick = SelectTarget.GetComponent<Brick>();
 
 			brick.SetAngle(ToolInstance.Instance.angle);
 
-			// bricktype 1 moves the colour up by 4 to its alternate variant; colours 7 and 8 have
-			// no variant.
+			// bricktype 1 moves the colour up by 4 to its alternate variant; colours 7, 8 and 9
+			// have no variant.
 			brick.color = brick.color + 4;
 
 			brick.ColorChange();
@@ -324,7 +330,7 @@ public class TargetObject : MonoBehaviour
 		
 		if(str != null)
 		{
-			ToolInstance.Instance.targetMoveSpeed = float.Parse(str);
+			ToolInstance.Instance.targetMoveSpeed = float.Parse(str, CultureInfo.InvariantCulture);
 		}
 
 		
@@ -339,7 +345,7 @@ public class TargetObject : MonoBehaviour
 		str = GlobalFunction.getStringReplace(brickRotateSpeedInput.value);
 		if(str != null)
 		{
-			ToolInstance.Instance.targetRotateSpeed = float.Parse(str);
+			ToolInstance.Instance.targetRotateSpeed = float.Parse(str, CultureInfo.InvariantCulture);
 		}
         
 		// The angle is read from the label text, not from the input value as the other fields are.
@@ -348,7 +354,7 @@ public class TargetObject : MonoBehaviour
         
 		if(str != null)
 		{
-			ToolInstance.Instance.angle = float.Parse(str);
+			ToolInstance.Instance.angle = float.Parse(str, CultureInfo.InvariantCulture);
 	        
 			if(SelectTarget != null && SelectTarget.CompareTag("Brick"))
 			{
@@ -454,8 +460,7 @@ public class TargetObject : MonoBehaviour
 				{
 					// 砖块类型
 					Brick thisBrick = brick.GetComponent<Brick>();
-                    // Colour 9 is excluded here as well, while the preview path excludes only 7
-                    // and 8.
+                    // Colours 7, 8 and 9 have no variant, as in the preview.
                     if (ToolInstance.Instance.bricktype == 1
                         && ToolInstance.Instance.targetNumber != 7
                         && ToolInstance.Instance.targetNumber != 8

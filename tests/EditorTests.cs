@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -111,6 +112,7 @@ public class EditorTests : GameTest, IDisposable
 		Brick placed = B(0);
 		Assert.Equal(new Vector3(1, 2, 0), Pos(Placed[0]));
 		Assert.Equal(colour, placed.color);
+		if (colour != 3) Assert.Equal(colour, preview.GetComponent<Brick>().color);
 		Assert.Equal(sizeOrId, colour == 3 ? Placed[0].GetComponent<BlackHole>().holeID : placed.brickSizeType);
 	}
 
@@ -238,6 +240,12 @@ public class EditorTests : GameTest, IDisposable
 		string[] path = { "0 -3", "0 2.85", "0 -5.9" };
 		Assert.Equal(path, line.positions.Take(line.positionCount).Select(Round));
 		Assert.True(B(0).isray);
+		// No brick preview follows the mouse while tracing; a second trace before clearing meets
+		// only the marked brick, so it ends at the ball.
+		Do("mouse 1 1");
+		Assert.DoesNotContain(Host.Find("TargetObject").GetComponent<TargetObject>().targetList, t => t.activeSelf);
+		Do("tap Trace");
+		Assert.Equal(new[] { "0 -3", "0 -3" }, line.positions.Take(line.positionCount).Select(Round));
 		Do("tap ClearTrace");
 		Assert.Equal(0, line.positionCount);
 		Assert.False(B(0).isray);
@@ -288,6 +296,28 @@ public class EditorTests : GameTest, IDisposable
 		Do("type StageName none", "tap LoadButton");
 		Assert.Equal("불러올 파일이 없습니다.", Message);
 		Assert.Empty(Placed);
+	}
+
+	// On a machine whose decimal separator is a comma the stage text still has points.
+	[Fact]
+	public void ACommaCultureWritesAndReadsTheStageWithPoints()
+	{
+		Editor();
+		Place("Tool0", 0.5f, 2.5f);
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			Do("mouse 0 -3 down 1", "mouse 1 -1", "mouse 1 -1 up 1", "type StageName comma", "tap SaveButton", "tap PlayButton");
+			Assert.Equal(new Vector3(0.5f, 2.5f, 0), Pos(G.brickList[0]));
+			Do("hit ball 0", "tap CloseButton");
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+		}
+		SameStage("1000,250," + T.ballangle[0].ToString(CultureInfo.InvariantCulture) + ",0,-3,0\n0,0.5,2.5,0,0,0,0,0,0,0\n", Stage("comma"));
+		Assert.Equal(new Vector3(0.5f, 2.5f, 0), Pos(Placed[0]));
 	}
 
 	// Every field read back is written again: three ball lines with the wall value on the first,

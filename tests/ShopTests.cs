@@ -48,6 +48,10 @@ public class ShopTests : GameTest
 		Assert.Equal("1", PlayerPrefs.GetString("SelectPong_ID"));
 		Assert.Equal("c_0", BoxSprite);
 		Assert.Equal(500, Gold);
+
+		// Reopened, the page under the scroll is selected again: its ball can be equipped.
+		Do("tap BallShopButton", "tap " + StringDataManager.Manager.ballname[1]);
+		Assert.False(Active("PongShopWindow"));
 	}
 
 	[Fact]

@@ -43,16 +43,19 @@ public class StartTests : GameTest
 		Assert.Equal(shown, Active("PopupAdWindow"));
 	}
 
-	// LoadData opens chapter 71 whenever chapter 70 is cleared, on every start.
+	// LoadData opens chapter 71 whenever chapter 70 is cleared, on every start; a cleared 71 stays so.
 	[Theory]
-	[InlineData(2, 1)]
-	[InlineData(1, 0)]
-	public void ClearedChapterSeventyOpensSeventyOneAtStart(int stat70, int stat71)
+	[InlineData(2, 0, 1)]
+	[InlineData(1, 0, 0)]
+	[InlineData(2, 2, 2)]
+	public void ClearedChapterSeventyOpensSeventyOneAtStart(int stat70, int saved71, int stat71)
 	{
 		StartInGame();
 		StageSaveData data = Singleton<StageSaveDataManager>.Inst.GetData(70);
 		data.stat = stat70;
 		Singleton<StageSaveDataManager>.Inst.SaveData(70, data);
+		Singleton<StageSaveDataManager>.Inst.GetData(71).stat = saved71;
+		Singleton<StageSaveDataManager>.Inst.SaveData(71, Singleton<StageSaveDataManager>.Inst.GetData(71));
 		Start();
 		Assert.Equal(stat71, Singleton<StageSaveDataManager>.Inst.GetData(71).stat);
 	}
