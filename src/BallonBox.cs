@@ -12,7 +12,7 @@ public class BallonBox : MonoBehaviour
 	{
 		// 30 is the highest upgrade; at that point the balloon hides its prompt and stops opening
 		// the shop.
-		if(GameInstanse.Instance.currentUpgrage == 30)
+		if(GameInstanse.Instance.currentUpgrage == GameDefine.UPGRADE_MAX)
 		{
 			valueLabel.text = string.Empty;
 			TouchMeLabel.gameObject.SetActive(false);
@@ -29,7 +29,7 @@ public class BallonBox : MonoBehaviour
 	/// </summary>
 	void OnTouchMe()
 	{
-		if(GameInstanse.Instance.currentUpgrage < 30)
+		if(GameInstanse.Instance.currentUpgrage < GameDefine.UPGRADE_MAX)
 		{
 			UIManager.Manager.OnGameShop();	
 		}

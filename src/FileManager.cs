@@ -58,7 +58,7 @@ public class FileManager : MonoBehaviour
 	
 	void LoadballinfoData()
 	{
-		string _file = LoadFileToString(GetDataPath(1, "ball_table"));
+		string _file = LoadFileToString(GetDataPath(FILE_TYPE.DATA, "ball_table"));
 		
 		string[] listItem = _file.Split('\n');
 		
@@ -74,7 +74,7 @@ public class FileManager : MonoBehaviour
 	
 	void Loadball()
 	{
-		string _file = LoadFileToString(GetDataPath(1, "ball"));
+		string _file = LoadFileToString(GetDataPath(FILE_TYPE.DATA, "ball"));
 		
 		string[] listItem = _file.Split('\n');
 
@@ -94,7 +94,7 @@ public class FileManager : MonoBehaviour
 		// Index 0 is seeded with 1, and each later data row then adds five values.
 		stage.Add(1);
 		
-		string _file = LoadFileToString(GetDataPath(1, "Stage"));
+		string _file = LoadFileToString(GetDataPath(FILE_TYPE.DATA, "Stage"));
 		
 		string[] listItem = _file.Split('\n');
 		string[] slpliltItem = null;
@@ -113,7 +113,7 @@ public class FileManager : MonoBehaviour
 	
 	void LoadaddData()
 	{
-		string _file = LoadFileToString(GetDataPath(1, "add"));
+		string _file = LoadFileToString(GetDataPath(FILE_TYPE.DATA, "add"));
 		
 		string[] listItem = _file.Split('\n');
 		
@@ -130,7 +130,7 @@ public class FileManager : MonoBehaviour
 	
 	void LoaddeleteData()
 	{
-		string _file = LoadFileToString(GetDataPath(1, "delete"));
+		string _file = LoadFileToString(GetDataPath(FILE_TYPE.DATA, "delete"));
 		
 		string[] listItem = _file.Split('\n');
 		
@@ -147,7 +147,7 @@ public class FileManager : MonoBehaviour
 	{
 		// 브릭 갯수에 브릭 속성 을 읽은다
 
-		string _file = LoadFileToString(GetDataPath(1, "Training"));
+		string _file = LoadFileToString(GetDataPath(FILE_TYPE.DATA, "Training"));
 		
 		string[] listItem = _file.Split('\n');
 		string[] slpliltItem = null;
@@ -219,9 +219,9 @@ public class FileManager : MonoBehaviour
 	{
 		switch(type)
 		{
-		case 0:
+		case FILE_TYPE.MASTER:
 			return "Data/" + "Stages" + "/" + value;
-		case 1:
+		case FILE_TYPE.DATA:
 			return "Data/" + "Tables" + "/" + value;
 		}
 		// Any type other than 0 or 1 yields null.
@@ -267,7 +267,7 @@ public class FileManager : MonoBehaviour
 
 	public string FileToStringballtableAll()
 	{
-		string _file = LoadFileToString(GetDataPath(1, "ball_table"));
+		string _file = LoadFileToString(GetDataPath(FILE_TYPE.DATA, "ball_table"));
 		
 		return _file;
 	}

@@ -76,13 +76,13 @@ public class GameCtrlManager : MonoBehaviour {
 		if (chapter6_5 == null)
 		{
 		}
-		else if (chapter6_5.stat == 2)
+		else if (chapter6_5.stat == (int)STAGE_STAT.CLEAR)
 		{
 			// There is no null check on stage 71, so this relies on GetData(71) returning an
 			// object whenever stage 70 exists.
 			StageSaveData chapter7_1 = Singleton<StageSaveDataManager>.Inst.GetData(71);
             chapter7_1.id = 71;
-			chapter7_1.stat = System.Math.Max(chapter7_1.stat, 1);
+			chapter7_1.stat = System.Math.Max(chapter7_1.stat, (int)STAGE_STAT.OPEN);
 			Singleton<StageSaveDataManager>.Inst.SaveData (71, chapter7_1);
 		}
 

@@ -125,9 +125,9 @@ public class GameDefine {
 	public static int GetScoreSize( int type ) {
 
 		switch( type ) {
-		case 0: return GET_SMALL_SCORE;
-		case 1: return GET_MEDIUM_SCORE;
-		case 2: return GET_LAGE_SCORE;
+		case SMALL_BLOCK: return GET_SMALL_SCORE;
+		case MIDDLE_BLOCK: return GET_MEDIUM_SCORE;
+		case LARGE_BLOCK: return GET_LAGE_SCORE;
 		}
 	return 0;
 	}
@@ -145,23 +145,20 @@ public class GameDefine {
 		case 5	: return 5000;			
 		case 6	: return 5500;
 		case 7	: return 6000;
-		// Some entries reuse unrelated constants for their value. Level 8 takes 6500 from
-		// ADD_AGAIN_GOLD_LIMIT, level 9 takes 7000 from GODMODE_BONUS, level 15 takes 10000 and
-		// level 21 takes 20000. Changing any of those constants also changes these prices.
-		case 8	: return ADD_AGAIN_GOLD_LIMIT;		
-		case 9	: return GODMODE_BONUS;
+		case 8	: return 6500;		
+		case 9	: return 7000;
 		case 10	: return 7500;
 		case 11	: return 8000;
 		case 12	: return 8500;
 		case 13	: return 9000;
 		case 14	: return 9500;
-		case 15	: return GET_TUTORIAL_REWARD;		
+		case 15	: return 10000;		
 		case 16	: return 11000;
 		case 17	: return 12000;
 		case 18	: return 13000;
 		case 19	: return 14000;
 		case 20	: return 15000;			
-		case 21	: return GET_REVIEW_REWARD;
+		case 21	: return 20000;
 		case 22	: return 30000;
 		case 23 : return 40000;
 		case 24 : return 50000;

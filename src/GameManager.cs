@@ -685,7 +685,7 @@ public class GameManager : MonoBehaviour
                     // A saved stage status of 2 marks a finished chapter, and status 1 marks an
                     // unlocked one.
                     savestage.id = chapter;
-                    savestage.stat = 2;
+                    savestage.stat = (int)STAGE_STAT.CLEAR;
                     Singleton<StageSaveDataManager>.Inst.SaveData(chapter, savestage);
 
                     // When the overall stage counter reaches 185, no next chapter is unlocked.
@@ -694,7 +694,7 @@ public class GameManager : MonoBehaviour
                         //다음 스테이지열기
                         StageSaveData opennextstage = Singleton<StageSaveDataManager>.Inst.GetData(GameInstanse.Instance.laststageid + 2);
                         opennextstage.id = GameInstanse.Instance.laststageid + 2;
-                        opennextstage.stat = 1;
+                        opennextstage.stat = (int)STAGE_STAT.OPEN;
                         Singleton<StageSaveDataManager>.Inst.SaveData(GameInstanse.Instance.laststageid + 2, opennextstage);
                     }
 
@@ -774,7 +774,7 @@ public class GameManager : MonoBehaviour
 
     void SetStage()
     {
-        GameInstanse.Instance.brickString = FileManager.Manager.LoadFileToString(FileManager.Manager.GetDataPath(0, GameInstanse.Instance.stageNumber.ToString()));
+        GameInstanse.Instance.brickString = FileManager.Manager.LoadFileToString(FileManager.Manager.GetDataPath(FILE_TYPE.MASTER, GameInstanse.Instance.stageNumber.ToString()));
     }
 
     void GameStateUpate()

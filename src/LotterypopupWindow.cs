@@ -244,7 +244,7 @@ public class LotterypopupWindow : MonoBehaviour
 				GameCtrlManager.manager.SaveAddGold(-2000);
 				EventManager.Manager.Refresh();
 			}
-			string xmlstr = FileManager.Manager.LoadFileToString(FileManager.Manager.GetDataPath(1,"Lot"));
+			string xmlstr = FileManager.Manager.LoadFileToString(FileManager.Manager.GetDataPath(FILE_TYPE.DATA, "Lot"));
 			
 			string[] linelot = xmlstr.Split('\n');
 			

@@ -106,10 +106,10 @@ public class MasterModeResultWindow : MonoBehaviour {
 		case MASTER_MODE.ALIEN:
 			// Mode bonus is added before the leaderboard submit and before Score is read, so the
 			// submitted and shown score include it (for example 3000 in ALIEN shows 5000).
-			GameInstanse.Instance.Score += 2000;
+			GameInstanse.Instance.Score += GameDefine.ALIENMODE_BONUS;
 			break;
 		case MASTER_MODE.GOD:
-			GameInstanse.Instance.Score += 7000;
+			GameInstanse.Instance.Score += GameDefine.GODMODE_BONUS;
 			break;
 		}
 		Singleton<Plugins>.Inst.PlayService.AgilitySubmitScore();

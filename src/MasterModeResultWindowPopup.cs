@@ -175,13 +175,13 @@ public class MasterModeResultWindowPopup : MonoBehaviour {
 			break;
 		case MASTER_MODE.ALIEN:
 			// ALIEN allows 22 revives; past 19 the button switches from coins to a video revive.
-			if(GameInstanse.Instance.maxrelivecount >= 22)
+			if(GameInstanse.Instance.maxrelivecount >= GameDefine.MAX_RELIVE_ALIEN)
 			{
 				UIManager.manager.OnBack ();
 			}
 			else
 			{
-				ReliveCountLabel.text = string.Format("{0} / {1}", GameInstanse.Instance.maxrelivecount, 22);
+				ReliveCountLabel.text = string.Format("{0} / {1}", GameInstanse.Instance.maxrelivecount, GameDefine.MAX_RELIVE_ALIEN);
 				
 			if(GameInstanse.Instance.maxrelivecount > 19)
 			{
@@ -198,13 +198,13 @@ public class MasterModeResultWindowPopup : MonoBehaviour {
 		case MASTER_MODE.GOD:
 			// GOD allows 7 revives, with the video revive past 4. The label shows
 			// masterrelivecount, which excludes free revives, while the limit uses maxrelivecount.
-			if(GameInstanse.Instance.maxrelivecount >= 7)
+			if(GameInstanse.Instance.maxrelivecount >= GameDefine.MAX_RELIVE_SUPER)
 			{
 				UIManager.manager.OnBack ();
 			}
 			else
 			{
-				ReliveCountLabel.text = string.Format("{0} / {1}", GameInstanse.Instance.masterrelivecount, 7);
+				ReliveCountLabel.text = string.Format("{0} / {1}", GameInstanse.Instance.masterrelivecount, GameDefine.MAX_RELIVE_SUPER);
 				
 			if(GameInstanse.Instance.maxrelivecount > 4)
 			{

@@ -284,7 +284,7 @@ public class NewStageItem : MonoBehaviour
         UIManager.manager.Setprogress ();
         
         // Loads the brick layout before the state is switched to the countdown.
-        GameInstanse.Instance.brickString = FileManager.Manager.LoadFileToString (FileManager.Manager.GetDataPath ((int) MASTER_MODE.NONE, stagenumber.ToString ()));
+        GameInstanse.Instance.brickString = FileManager.Manager.LoadFileToString (FileManager.Manager.GetDataPath (FILE_TYPE.MASTER, stagenumber.ToString ()));
         UIManager.manager.selectWindow.changeClipping (false);
         StageSaveData saveDatastage = Singleton<StageSaveDataManager>.Inst.GetData (no+1);
         GameInstanse.Instance.state = GAME_STATE.GAME_COUNT;

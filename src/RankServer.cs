@@ -336,8 +336,8 @@ public class RankServer : Singleton<RankServer>
 
         WWWForm form = new WWWForm();
 
-        form.AddField("AppVer", 13);
-        Debug.Log(13);
+        form.AddField("AppVer", GameDefine.GAME_VERSION_CODE);
+        Debug.Log(GameDefine.GAME_VERSION_CODE);
 
         form.AddField("DeviceKey", SystemInfo.deviceUniqueIdentifier.ToString());
         Debug.Log(SystemInfo.deviceUniqueIdentifier.ToString());

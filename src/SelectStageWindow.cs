@@ -161,7 +161,7 @@ public class SelectStageWindow : MonoBehaviour
 					
 					j++;
 					// Stops after stage 78, the last stage.
-					if(j > 78)
+					if(j > GameDefine.STAGE_LENGTH)
 					{
 						return;
 					}

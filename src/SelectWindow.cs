@@ -69,7 +69,7 @@ public class SelectWindow : MonoBehaviour
 		}
 		
 		// Saved values above 78 clamp to the last chapter; a value below 1 would index -1.
-		if(SelectStage > 78)
+		if(SelectStage > GameDefine.STAGE_LENGTH)
 		{
 			NewStageItem newst = items[77].GetComponent<NewStageItem>();
 			newst.flag = true;
@@ -98,7 +98,7 @@ public class SelectWindow : MonoBehaviour
 		scrollView.GetComponent<UIScrollView>().ResetPosition();
 		
 		
-		for(int i = 0; i < 78; i++)
+		for(int i = 0; i < GameDefine.STAGE_LENGTH; i++)
 		{
 			GameObject go = Instantiate(box,new Vector3(0, 0, 0),Quaternion.identity) as GameObject;
 			go.transform.parent = grid.transform;
@@ -112,7 +112,7 @@ public class SelectWindow : MonoBehaviour
 		
 		int k = 0;
 		int l = 0;
-		for(int i = 0; i < 78; i++)
+		for(int i = 0; i < GameDefine.STAGE_LENGTH; i++)
 		{
 			GameObject go = Instantiate(item,Vector3.zero,Quaternion.identity) as GameObject;
 			items.Add(go);
@@ -137,7 +137,7 @@ public class SelectWindow : MonoBehaviour
 			j++;
 			// On the last chapter, connecting lines are added, alternating 45 and 135 degrees, one
 			// per gap between chapters (77).
-			if(j > 78)
+			if(j > GameDefine.STAGE_LENGTH)
 			{
 					scrollView.GetComponent<UIScrollView>().ResetPosition();
 					for(int a = 0; a < 77; a++)
@@ -181,7 +181,7 @@ public class SelectWindow : MonoBehaviour
 		yield return new WaitForEndOfFrame();
 		
 		SelectStage = PlayerPrefs.GetInt("SelectStage", 1);
-		if(SelectStage > 78)
+		if(SelectStage > GameDefine.STAGE_LENGTH)
 		{
 			NewStageItem newst = items[77].GetComponent<NewStageItem>();
 			newst.isselect = true;

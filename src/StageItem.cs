@@ -28,7 +28,7 @@ public class StageItem : MonoBehaviour
 			GameInstanse.Instance.trainingStageNumber = StageNumber;
 			
 			SelectObj.SetActive(true);
-			GameInstanse.Instance.brickString = FileManager.Manager.LoadFileToString(FileManager.Manager.GetDataPath(0,StageNumber.ToString()));
+			GameInstanse.Instance.brickString = FileManager.Manager.LoadFileToString(FileManager.Manager.GetDataPath(FILE_TYPE.MASTER, StageNumber.ToString()));
 			GameInstanse.Instance.state = GAME_STATE.GAME_AGAIN;
 		}
 	}

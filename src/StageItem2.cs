@@ -75,7 +75,7 @@ public class StageItem2 : MonoBehaviour
 					button.isEnabled = false;
 			break;
 			
-			case 1:
+			case (int)STAGE_STAT.OPEN:
 					star[0].spriteName = string.Empty;
 					star[1].spriteName = string.Empty;
 					star[2].spriteName = string.Empty;
@@ -84,7 +84,7 @@ public class StageItem2 : MonoBehaviour
 					button.isEnabled = true;
 			break;
 			
-			case 2:
+			case (int)STAGE_STAT.CLEAR:
 					outline.spriteName = StageItem2.ClearOutline;
 					button.isEnabled = true;
 			break;
@@ -113,7 +113,7 @@ public class StageItem2 : MonoBehaviour
 			return;
 		}
 		
-		if (stageId > 78)
+		if (stageId > GameDefine.STAGE_LENGTH)
 		{
 			return;
 		}
@@ -126,7 +126,7 @@ public class StageItem2 : MonoBehaviour
 		
 		EventManager.Manager.Refresh();
 		
-		GameInstanse.Instance.brickString = FileManager.Manager.LoadFileToString(FileManager.Manager.GetDataPath(0,stageId.ToString()));
+		GameInstanse.Instance.brickString = FileManager.Manager.LoadFileToString(FileManager.Manager.GetDataPath(FILE_TYPE.MASTER, stageId.ToString()));
 		GameInstanse.Instance.state = GAME_STATE.GAME_COUNT;
 	}
 }

@@ -192,7 +192,7 @@ public class StageModeResultWindow : MonoBehaviour
 			bestcompleteness.text = string.Empty;
 			objcompleteness.SetActive(false);
 			
-			if (laststageid >= 78) {
+			if (laststageid >= GameDefine.STAGE_LENGTH) {
 				nextButton.isEnabled = false;
 			}
 			else {
@@ -246,7 +246,7 @@ public class StageModeResultWindow : MonoBehaviour
 			}
 			else {
 				// The Next button opens only for a next chapter whose stat is 1 or 2.
-				if (nextstageCheck != null && (nextstageCheck.stat == 1 || nextstageCheck.stat == 2)) {
+				if (nextstageCheck != null && (nextstageCheck.stat == (int)STAGE_STAT.OPEN || nextstageCheck.stat == (int)STAGE_STAT.CLEAR)) {
 					nextButton.isEnabled = true;
 				}
 				else {
@@ -325,7 +325,7 @@ public class StageModeResultWindow : MonoBehaviour
 		EventManager.Manager.Refresh();
 		
 		GameInstanse.Instance.brickString
-			= FileManager.Manager.LoadFileToString(FileManager.Manager.GetDataPath(0, mapno.ToString()));
+			= FileManager.Manager.LoadFileToString(FileManager.Manager.GetDataPath(FILE_TYPE.MASTER, mapno.ToString()));
 
 		GameInstanse.Instance.state = GAME_STATE.GAME_COUNT;
 	}
@@ -435,7 +435,7 @@ public class StageModeResultWindow : MonoBehaviour
 		EventManager.Manager.Refresh();
 
 		GameInstanse.Instance.brickString 
-			= FileManager.Manager.LoadFileToString(FileManager.Manager.GetDataPath(0, mapno.ToString()));
+			= FileManager.Manager.LoadFileToString(FileManager.Manager.GetDataPath(FILE_TYPE.MASTER, mapno.ToString()));
 
 		GameInstanse.Instance.state = GAME_STATE.GAME_COUNT;
 	}

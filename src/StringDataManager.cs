@@ -26,7 +26,7 @@ public class StringDataManager
 
 	void Load()
 	{
-		string file = FileManager.Manager.LoadFileToString(FileManager.Manager.GetDataPath(1, "strings"));
+		string file = FileManager.Manager.LoadFileToString(FileManager.Manager.GetDataPath(FILE_TYPE.DATA, "strings"));
 		foreach (string line in file.Split('\n')) {
 			string[] item = line.Split(new char[] { ',' }, 3);
 			if (item.Length < 3)

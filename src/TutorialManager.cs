@@ -338,7 +338,7 @@ public class TutorialManager : MonoBehaviour
 	private void SetStage()
 	{
 		GameInstanse.Instance.brickString = 
-			FileManager.Manager.LoadFileToString(FileManager.Manager.GetDataPath(0,GameInstanse.Instance.stageNumber.ToString()));
+			FileManager.Manager.LoadFileToString(FileManager.Manager.GetDataPath(FILE_TYPE.MASTER, GameInstanse.Instance.stageNumber.ToString()));
 		
 	}
 	
