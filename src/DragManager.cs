@@ -83,7 +83,6 @@ public class DragManager : MonoBehaviour {
             return null;
 
         RaycastHit hit;
-        GameObject target = null;
         Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 
         if (Physics.Raycast(ray.origin, ray.direction, out hit,Mathf.Infinity,0x0600))
@@ -92,16 +91,14 @@ public class DragManager : MonoBehaviour {
             {
                 // A brick's collider sits on a child holding BrickHit; the parent Brick object is
                 // returned so the whole brick moves.
-                target = hit.collider.GetComponent<BrickHit>().brick.gameObject;
-                return target;
+                return hit.collider.GetComponent<BrickHit>().brick.gameObject;
             }
             else
             {
-                target = hit.collider.gameObject;
-                return target;
+                return hit.collider.gameObject;
             }
         }
 
-        return target;
+        return null;
     }
 }

@@ -261,15 +261,12 @@ public class FileManager : MonoBehaviour
 	
 	public string pathForDocumentsFile(string filename)
 	{
-		string path = Application.dataPath+"/"+"Stages"+"/";
-		return path+filename;
+		return Application.dataPath+"/"+"Stages"+"/"+filename;
 	}
 
 	public string FileToStringballtableAll()
 	{
-		string _file = LoadFileToString(GetDataPath(FILE_TYPE.DATA, "ball_table"));
-		
-		return _file;
+		return LoadFileToString(GetDataPath(FILE_TYPE.DATA, "ball_table"));
 	}
 
 	/// <summary>

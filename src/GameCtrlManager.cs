@@ -123,8 +123,7 @@ public class GameCtrlManager : MonoBehaviour {
 	public void SaveBall() {
 		// This must stay paired with the Decrypt plus JsonMapper read in LoadData, with the same
 		// key and the same List<gift> shape.
-		string jsonObj2string = JsonMapper.ToJson(GameInstanse.Instance.ball);
-		PlayerPrefs.SetString ("IS_GET_BALL", GlobalFunction.encryption(jsonObj2string));		
+		PlayerPrefs.SetString ("IS_GET_BALL", GlobalFunction.encryption(JsonMapper.ToJson(GameInstanse.Instance.ball)));		
 	}
 
 	public void LoadShare() {
@@ -166,8 +165,7 @@ public class GameCtrlManager : MonoBehaviour {
 	}
 
 	public void Saveingametuto() {
-		string jsonObj2string = JsonMapper.ToJson (GameInstanse.Instance.Ingametutorial);
-		PlayerPrefs.SetString ("INGAMETutorial_Bool", jsonObj2string);
+		PlayerPrefs.SetString ("INGAMETutorial_Bool", JsonMapper.ToJson (GameInstanse.Instance.Ingametutorial));
 	}
 
 	public void Saveballlotterycount(){

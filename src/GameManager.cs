@@ -401,13 +401,9 @@ public class GameManager : MonoBehaviour
     /// </summary>
     int CalcBlockScore()
     {
-        int allScore = 0;
-
-        allScore = getSmallBlockCount() * GameDefine.GetScoreSize(GameDefine.SMALL_BLOCK) +
+        return getSmallBlockCount() * GameDefine.GetScoreSize(GameDefine.SMALL_BLOCK) +
                     getMiddleBlockCount() * GameDefine.GetScoreSize(GameDefine.MIDDLE_BLOCK) +
                     getLargeBlockCount() * GameDefine.GetScoreSize(GameDefine.LARGE_BLOCK);
-
-        return allScore;
     }
 
 

@@ -177,7 +177,7 @@ public class GameToolManager : MonoBehaviour {
                                 if (Input.GetKey(KeyCode.LeftControl))
                                 {
                                     tempBrick.MoveDir = ToolInstance.Instance.targetMoveDir;
-                                    tempBrick.MoveSpeed = (float)ToolInstance.Instance.targetMoveSpeed;
+                                    tempBrick.MoveSpeed = ToolInstance.Instance.targetMoveSpeed;
                                     tempBrick.RotateDir = ToolInstance.Instance.targetRotateDir;
                                     tempBrick.RotateSpeed = ToolInstance.Instance.targetRotateSpeed;
                                     tempBrick.HP = ToolInstance.Instance.targetHp;
@@ -263,7 +263,7 @@ public class GameToolManager : MonoBehaviour {
             thisBrick.HP = ToolInstance.Instance.targetHp;
             thisBrick.SetHp(ToolInstance.Instance.targetHp);
             thisBrick.MoveDir = ToolInstance.Instance.targetMoveDir;
-            thisBrick.MoveSpeed = (float)ToolInstance.Instance.targetMoveSpeed;
+            thisBrick.MoveSpeed = ToolInstance.Instance.targetMoveSpeed;
             thisBrick.RotateDir = ToolInstance.Instance.targetRotateDir;
             thisBrick.RotateSpeed = ToolInstance.Instance.targetRotateSpeed;
             thisBrick.ColorChange();

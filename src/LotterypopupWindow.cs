@@ -254,7 +254,7 @@ public class LotterypopupWindow : MonoBehaviour
 			// the prize, with the ball number in column 1.
 			for (int i=1; i < linelot.Length; i++)
 			{
-				if((int)GameInstanse.Instance.lot == i)
+				if(GameInstanse.Instance.lot == i)
 				{
 					lotdataStr = linelot[i].Split(',');
 				}

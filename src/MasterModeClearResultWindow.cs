@@ -76,6 +76,6 @@ public class MasterModeClearResultWindow : MonoBehaviour
 
 	public void firework ()
 	{
-		GameObject firework = (GameObject)Instantiate(prefabfirework, bomb.transform.position,Quaternion.identity);
+		Instantiate(prefabfirework, bomb.transform.position,Quaternion.identity);
 	}
 }

@@ -97,10 +97,8 @@ public class PongItem : MonoBehaviour
                     // set to 1. Ball 1 is also included even though it is free.
                     if ((data.price != 0 || data.pongID == 1) && data.price != 1) {
                         Partytrack.sendEvent ("ball20000buy");
-                        int result = 4;
-
                         // Result codes: 1 bought, 2 error, 3 not enough coins, 4 other refusal.
-                        result = PongShopDataManager.Manager.buypong (data.pongID);
+                        int result = PongShopDataManager.Manager.buypong (data.pongID);
 
                         switch (result) {
                             case 1:

@@ -434,7 +434,7 @@ public class PongShopWindow : MonoBehaviour
 		a = PongShopDataManager.Manager.shopData.Count;
 		// Counts owned balls as the entries whose flag is true; the label reads owned/total, for
 		// example 5/20.
-		c = GameInstanse.Instance.ball.FindAll(x => {bool get = true; return x.flag == get;}).Count;
+		c = GameInstanse.Instance.ball.FindAll(x => x.flag).Count;
 		ballcount.text = string.Format("{0}/{1}",c,a);
 	}
 }

@@ -112,8 +112,7 @@ public class RankServer : Singleton<RankServer>
         }
         else
         {
-            DateTime now = dtime;
-            PlayerPrefs.SetString("IS_ONEDAY", now.ToString());
+            PlayerPrefs.SetString("IS_ONEDAY", dtime.ToString());
         }
     }
 
@@ -339,8 +338,8 @@ public class RankServer : Singleton<RankServer>
         form.AddField("AppVer", GameDefine.GAME_VERSION_CODE);
         Debug.Log(GameDefine.GAME_VERSION_CODE);
 
-        form.AddField("DeviceKey", SystemInfo.deviceUniqueIdentifier.ToString());
-        Debug.Log(SystemInfo.deviceUniqueIdentifier.ToString());
+        form.AddField("DeviceKey", SystemInfo.deviceUniqueIdentifier);
+        Debug.Log(SystemInfo.deviceUniqueIdentifier);
 
         form.AddField("CouponNo", TicketNo);
         Debug.Log(TicketNo);

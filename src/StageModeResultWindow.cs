@@ -599,8 +599,7 @@ public class StageModeResultWindow : MonoBehaviour
 		
 		int No = GameInstanse.Instance.SwapADNo;
 		// Sprite names are keyed by ball number minus one.
-		string setsp = "c_" + (m_ADBALL[No,0]-1).ToString();
-		StageGAMEADDSprite.spriteName = setsp;
+		StageGAMEADDSprite.spriteName = "c_" + (m_ADBALL[No,0]-1).ToString();
 		
 		StageGAMEADDText.text = StringDataManager.Manager.ballname[m_ADBALL[No,0]];
 		
@@ -806,7 +805,7 @@ public class StageModeResultWindow : MonoBehaviour
 	/// </summary>
 	public void ballcheck() {
 		
-		if ((int)GameInstanse.Instance.mode == 0)
+		if (GameInstanse.Instance.mode == MODE_STATE.TOOL_MODE)
 		{
 			GameInstanse.Instance.SwapADFlag = true;
 			StageGAMEADD.SetActive(false);

@@ -162,9 +162,8 @@ public class TutorialManager : MonoBehaviour
 	{
 		if(GameInstanse.Instance.state == GAME_STATE.GAME_PLAYING)
 		{
-			string tmpstr = StringDataManager.Manager.menuStringData[2];
 			// For example, stage 1001 is shown as title number 2.
-			titleLabel.text = string.Format(tmpstr + "{0}", GameInstanse.Instance.stageNumber - 1000 + 1);
+			titleLabel.text = string.Format(StringDataManager.Manager.menuStringData[2] + "{0}", GameInstanse.Instance.stageNumber - 1000 + 1);
 		}
 		else
 		{
