@@ -97,16 +97,16 @@ public class FileManager : MonoBehaviour
 		string _file = LoadFileToString(GetDataPath(FILE_TYPE.DATA, "Stage"));
 		
 		string[] listItem = _file.Split('\n');
-		string[] slpliltItem = null;
+		string[] fields = null;
 		
 		for( int i = 1; i < listItem.Length-1; i++)
 		{
 			
-			slpliltItem= listItem[i].Split(',');
+			fields= listItem[i].Split(',');
 			
 			for( int j = 0; j < 5; j++)
 			{		
-				stage.Add(int.Parse(slpliltItem[j]));
+				stage.Add(int.Parse(fields[j]));
 			}
 		}
 	}
@@ -150,23 +150,23 @@ public class FileManager : MonoBehaviour
 		string _file = LoadFileToString(GetDataPath(FILE_TYPE.DATA, "Training"));
 		
 		string[] listItem = _file.Split('\n');
-		string[] slpliltItem = null;
+		string[] fields = null;
 		
 		// Row i goes into stageinfo[i+1]; the first field is a count, and reading count+5 fields
 		// includes the count itself, so a count of 3 reads 8 values.
 		for(int i = 0; i < listItem.Length-1; i++)
 		{
-			slpliltItem = listItem[i].Split(',');
+			fields = listItem[i].Split(',');
 			
 			//브릭갯수 읽은다
 			
-			int count  = int.Parse(slpliltItem[0]);
+			int count  = int.Parse(fields[0]);
 			//브릭 갯수만큼 브릭 속성 읽은다
 			count += 5;
 
 			for( int j = 0; j < count; j++)
 			{		
-				stageinfo[i+1].Add(int.Parse(slpliltItem[j]));
+				stageinfo[i+1].Add(int.Parse(fields[j]));
 			}
 		}
 		
@@ -231,13 +231,13 @@ public class FileManager : MonoBehaviour
 	public string LoadFileToString(string fileName)
 	{
 		// Returns null for a missing asset; the table loaders then fail on Split.
-		TextAsset textAssets = Resources.Load(fileName) as TextAsset;
+		TextAsset textAsset = Resources.Load(fileName) as TextAsset;
 		
-		if(textAssets == null)
+		if(textAsset == null)
 		{
 			return null;
 		}
-		Stream ms = new MemoryStream(textAssets.bytes);
+		Stream ms = new MemoryStream(textAsset.bytes);
 		
 		// StreamReader에 MemoryStream을 넣어준다.
 		StreamReader sr=new StreamReader(ms,Encoding.UTF8);

@@ -1019,8 +1019,8 @@ public class GameManager : MonoBehaviour
 
     }
 
-    void OnApplicationPause(bool flag) {
-        if (flag) {
+    void OnApplicationPause(bool paused) {
+        if (paused) {
 
             //게임상태 휴대폰에 저장 백키가 실행되었다고 봄
             PlayerPrefs.SetString("savetime", DateTime.Now.ToString());

@@ -203,7 +203,7 @@ public class LotteryItempopupWindow : MonoBehaviour
 	/// Called when the drawn ball is already owned: the ball is still shown, then after 1.15
 	/// seconds the coin payout replaces it.
 	/// </summary>
-	public void showmoney (int moneys)
+	public void showmoney (int id)
 	{
 		ballspinTS.enabled = false;
 		SoundManager.manager.PlayOneShot(coindrop);
@@ -211,7 +211,7 @@ public class LotteryItempopupWindow : MonoBehaviour
 		// animates.
 		Invoke ("Onmoney", 1.15f);
 		ball.SetActive(true);
-		uiball.spriteName = "c_"+ (moneys - 1);
+		uiball.spriteName = "c_"+ (id - 1);
 		// The left button is hidden for coin payouts and shown only when a new ball is awarded.
 		buttonleft.SetActive(false);
 		spin.SetActive(true);
@@ -294,9 +294,9 @@ public class LotteryItempopupWindow : MonoBehaviour
 		OnApplicationPause(true);
 	}
 
-	void OnApplicationPause (bool flags)
+	void OnApplicationPause (bool paused)
 	{
-		if(flags)
+		if(paused)
 		{
 			// After a share, stores when the app left the foreground so the resume branch can tell
 			// whether time was spent away sharing.
@@ -316,10 +316,10 @@ public class LotteryItempopupWindow : MonoBehaviour
 					PlayerPrefs.SetString("screenshottime", string.Empty);
 					// The app must have been away for more than 6 seconds for the share to count.
 					TimeSpan timespan = new TimeSpan( 0, 0, 6 );
-					DateTime day1 = DateTime.Parse(timestr).Add(timespan);
+					DateTime rewardTime = DateTime.Parse(timestr).Add(timespan);
 					
-					DateTime day2 = DateTime.Now;
-					if(day2 > day1)
+					DateTime now = DateTime.Now;
+					if(now > rewardTime)
 					{
 						// Reloads the share count from storage before the under-three check so it
 						// is not compared against a stale value.

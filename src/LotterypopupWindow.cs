@@ -244,9 +244,9 @@ public class LotterypopupWindow : MonoBehaviour
 				GameCtrlManager.manager.SaveAddGold(-2000);
 				EventManager.Manager.Refresh();
 			}
-			string xmlstr = FileManager.Manager.LoadFileToString(FileManager.Manager.GetDataPath(FILE_TYPE.DATA, "Lot"));
+			string lotTable = FileManager.Manager.LoadFileToString(FileManager.Manager.GetDataPath(FILE_TYPE.DATA, "Lot"));
 			
-			string[] linelot = xmlstr.Split('\n');
+			string[] linelot = lotTable.Split('\n');
 			
 			string[] lotdataStr = null;
 			

@@ -137,19 +137,19 @@ public class MasterModeResultWindow : MonoBehaviour {
 
 		bestScoreLabel.text = string.Format("{0}", GameInstanse.Instance.AgilityHighScore);
 
-		int index = 0;
+		int agilityRank = 0;
 		// Stops at the first threshold above the score. For example a score of 1300 passes 1200,
-		// fails 1500 and gives index 1200.
+		// fails 1500 and gives the rank 1200.
 		for(int i = 0; i < m_mentno.Length; ++i)
 		{
 			if(score >= m_mentno[i])
-				index = m_mentno[i];
+				agilityRank = m_mentno[i];
 			else
 				break;
 		}
 		// Achievements fire only when the rank lands exactly on one of these thresholds, so a
 		// score ranked at 1500 reports nothing.
-		switch(index)
+		switch(agilityRank)
 		{
 		case 150:			
 			Singleton<Plugins>.Inst.PlayService.ReportAchievement (PluginPlayService.Achievements.Agility01);
@@ -176,7 +176,7 @@ public class MasterModeResultWindow : MonoBehaviour {
 
 		// Agility holds the threshold value itself, not its position, so agilityment and
 		// agilitylevel must be indexable by values up to 12000.
-		GameInstanse.Instance.Agility = index;
+		GameInstanse.Instance.Agility = agilityRank;
 
 		agilityLabel.text = StringDataManager.Manager.agilityment [GameInstanse.Instance.Agility];
 		LevelLabel.text = StringDataManager.Manager.agilitylevel [GameInstanse.Instance.Agility] + StringDataManager.Manager.menuStringData [155];
@@ -272,17 +272,17 @@ public class MasterModeResultWindow : MonoBehaviour {
 			GlobalFunction.setRandomstage();
 			
 			string ballTable = FileManager.Manager.LoadFileToString(FileManager.Manager.GetDataPath(FILE_TYPE.DATA, "ball_table" ));
-			string[] str = ballTable.Split ('\n');
-			string[] ball = null;
-			string[] a = null; 
+			string[] lines = ballTable.Split ('\n');
+			string[] fields = null;
+			string[] selectedRow = null; 
 			// Skips the header row and the last split entry. The first match wins, and a row whose
 			// second column is not an integer throws on parse.
-			for(int j = 1; j< str.Length-1; j++)
+			for(int j = 1; j< lines.Length-1; j++)
 			{
-				ball = str[j].Split (',');
-				if(int.Parse (ball[1]) == int.Parse(GameInstanse.Instance.selectPongID))
+				fields = lines[j].Split (',');
+				if(int.Parse (fields[1]) == int.Parse(GameInstanse.Instance.selectPongID))
 				{
-					a = str[j].Split (',');
+					selectedRow = lines[j].Split (',');
 					break;
 				}
 			}
@@ -348,9 +348,9 @@ public class MasterModeResultWindow : MonoBehaviour {
 		OnApplicationPause(true);
 	}
 
-	void OnApplicationPause(bool flags){
+	void OnApplicationPause(bool paused){
 		
-		if(flags){
+		if(paused){
 			// Only a leave that follows a share stamps the time.
 			if(isscreenshot)
 			{
@@ -363,18 +363,18 @@ public class MasterModeResultWindow : MonoBehaviour {
 			
 			if(PlayerPrefs.HasKey("screenshottime"))
 			{
-				string time = 	PlayerPrefs.GetString("screenshottime");
-				if(time.Length > 0)
+				string savedTime = 	PlayerPrefs.GetString("screenshottime");
+				if(savedTime.Length > 0)
 				{
 					PlayerPrefs.SetString("screenshottime", string.Empty);
 					
 					// The share reward needs more than 6 seconds between the stored time and now.
 					System.TimeSpan timespan = new System.TimeSpan(0, 0, 6);
-					System.DateTime time1 = System.DateTime.Parse(time);
-					time1 = time1.Add(timespan);
-					System.DateTime elapsedTime = System.DateTime.Now;
+					System.DateTime rewardTime = System.DateTime.Parse(savedTime);
+					rewardTime = rewardTime.Add(timespan);
+					System.DateTime now = System.DateTime.Now;
 					
-					if(elapsedTime > time1)
+					if(now > rewardTime)
 					{
 						// The share count is reloaded before the check, so the cap of 3 counts
 						// shares saved elsewhere.

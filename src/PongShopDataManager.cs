@@ -30,26 +30,26 @@ public class PongShopDataManager : MonoBehaviour
         string instring = FileManager.Manager.LoadFileToString(FileManager.Manager.GetDataPath((int)DATATYPE.DT_SYSTEM, "ball_table"));
         //여기서 줄단위로 짜른다. 
         string[] bt = instring.Split('\n');
-        string[] ballprice = null;
-        string[] prcselect = null;
+        string[] fields = null;
+        string[] ballRow = null;
         for (int i = 1; i < bt.Length - 1; i++)
         {
-            ballprice = bt[i].Split(',');
-            if (ballprice[0] == id.ToString())
+            fields = bt[i].Split(',');
+            if (fields[0] == id.ToString())
             {
-                prcselect = bt[i].Split(',');
+                ballRow = bt[i].Split(',');
                 break;
             }
         }
 
-        if (GameInstanse.Instance.currentGold >= int.Parse(prcselect[2]))
+        if (GameInstanse.Instance.currentGold >= int.Parse(ballRow[2]))
         {
             GameInstanse.Instance.ball.Find(x => x.no == id).flag = true;
             GameCtrlManager.manager.SaveBall();
             GameInstanse.Instance.balllotterycount++;
             GameCtrlManager.manager.Saveballlotterycount();
             Singleton<RankServer>.Inst.Lotteryps();
-            GameInstanse.Instance.currentGold -= int.Parse(prcselect[2]);
+            GameInstanse.Instance.currentGold -= int.Parse(ballRow[2]);
             GameCtrlManager.manager.SaveGold();
 
             EventManager.Manager.Refresh();

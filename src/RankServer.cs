@@ -97,22 +97,22 @@ public class RankServer : Singleton<RankServer>
     public void giftreset()
     {
         //ONEDAY이벤트
-        DateTime dtime = DateTime.Parse(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
+        DateTime now = DateTime.Parse(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
         if (PlayerPrefs.HasKey("IS_ONEDAY"))
         {
-            DateTime rdate = DateTime.Parse(PlayerPrefs.GetString("IS_ONEDAY"));
-            TimeSpan timeSpan = new TimeSpan(-1, 0, 0, 0);
-            TimeSpan OneDay = rdate - dtime;
-            if (timeSpan > OneDay)
+            DateTime savedDate = DateTime.Parse(PlayerPrefs.GetString("IS_ONEDAY"));
+            TimeSpan minusOneDay = new TimeSpan(-1, 0, 0, 0);
+            TimeSpan savedMinusNow = savedDate - now;
+            if (minusOneDay > savedMinusNow)
             {
                 GameInstanse.Instance.sharecount = 0;
                 GameCtrlManager.manager.SaveShare();
-                PlayerPrefs.SetString("IS_ONEDAY", dtime.ToString());
+                PlayerPrefs.SetString("IS_ONEDAY", now.ToString());
             }
         }
         else
         {
-            PlayerPrefs.SetString("IS_ONEDAY", dtime.ToString());
+            PlayerPrefs.SetString("IS_ONEDAY", now.ToString());
         }
     }
 

@@ -57,8 +57,8 @@ public class StageModeResultWindow : MonoBehaviour
 	private float min;
 	private float sec;
 	
-	private float setcc;
-	private float setst;
+	private float clearedStages;
+	private float chapterStages;
 	
 	private float timetwo;
 	private int stvideogift;
@@ -100,7 +100,7 @@ public class StageModeResultWindow : MonoBehaviour
 
 		// stageinfo is keyed by the stored laststageid plus one, and the same offset is used
 		// throughout this class.
-		int laststageid = GameInstanse.Instance.laststageid + 1;
+		int chapter = GameInstanse.Instance.laststageid + 1;
 
 		UIManager.manager.topmenuback();
 
@@ -111,34 +111,34 @@ public class StageModeResultWindow : MonoBehaviour
 			sharerebone.SetActive(false);
 		}
 		
-		setst = FileManager.Manager.stageinfo[laststageid][0];
+		chapterStages = FileManager.Manager.stageinfo[chapter][0];
 		// stagemodeclearcount is reset to 1 when a chapter starts (see Next and OnRetry), so
 		// subtracting one gives the number of stages cleared.
-		setcc = GameInstanse.Instance.stagemodeclearcount - 1;
+		clearedStages = GameInstanse.Instance.stagemodeclearcount - 1;
 		
-		completeness.text = string.Format("{0} / {1}", (int)setcc, (int)setst);
+		completeness.text = string.Format("{0} / {1}", (int)clearedStages, (int)chapterStages);
 		// This sets the bar at once. Update only raises it in steps of 0.01 while it is below
-		// setcc / setst.
-		Fill.fillAmount = setcc / setst;
+		// clearedStages / chapterStages.
+		Fill.fillAmount = clearedStages / chapterStages;
 		store.SetActive(false);
 		
 		destorylabel.text = GameInstanse.Instance.destoryblockcount.ToString();
 		Singleton<Plugins>.Inst.PlayService.DestorySubmitScore();
 
-		int number = GameInstanse.Instance.stagemodeclearcount - 1;
+		int clearedCount = GameInstanse.Instance.stagemodeclearcount - 1;
 		
 		// The chapter counts as cleared only when the cleared stages equal stageinfo column 0.
-		if (number == (FileManager.Manager.stageinfo[laststageid][0])) {
+		if (clearedCount == (FileManager.Manager.stageinfo[chapter][0])) {
 			GameInstanse.Instance.stagerelivecount = 0;
 			GameInstanse.Instance.giftrelive = 0;
-			Partytrack.sendEvent("stagemodeclear" + laststageid);
+			Partytrack.sendEvent("stagemodeclear" + chapter);
 
 			// A chapter whose gift was already claimed does not raise the gift popup again.
-			if (PlayerPrefs.GetInt("Chapter" + laststageid, 0) == 0) {
+			if (PlayerPrefs.GetInt("Chapter" + chapter, 0) == 0) {
 				GameInstanse.Instance.StagePopup[0] = true;
 			}
 
-			StageSaveData stageSaveData = Singleton<StageSaveDataManager>.Inst.GetData(laststageid);
+			StageSaveData stageSaveData = Singleton<StageSaveDataManager>.Inst.GetData(chapter);
 
 			//별 갯수 세팅
 			switch (stageSaveData.starScore) {
@@ -166,12 +166,12 @@ public class StageModeResultWindow : MonoBehaviour
 			SoundManager.manager.PlayOneShot(clearClip3);
 			
 			if (GameInstanse.Instance.stagemodecount == 185) {
-				UIManager.Manager.selectWindow.Select(laststageid);
+				UIManager.Manager.selectWindow.Select(chapter);
 				CancelInvoke("stagemodeclearpopup");
 				Invoke("stagemodeclearpopup", 1.5f);
 			}
 			else {
-				UIManager.Manager.selectWindow.Select(laststageid + 1);
+				UIManager.Manager.selectWindow.Select(chapter + 1);
 			}
 			
 			// This is a two-stage pop. First it grows from 0.1 to 1.5 over 0.4 s. At 0.2 s
@@ -192,7 +192,7 @@ public class StageModeResultWindow : MonoBehaviour
 			bestcompleteness.text = string.Empty;
 			objcompleteness.SetActive(false);
 			
-			if (laststageid >= GameDefine.STAGE_LENGTH) {
+			if (chapter >= GameDefine.STAGE_LENGTH) {
 				nextButton.isEnabled = false;
 			}
 			else {
@@ -200,19 +200,19 @@ public class StageModeResultWindow : MonoBehaviour
 			}
 			
 			if (!GameInstanse.Instance.isclearcount) {
-				if (laststageid == 18 || laststageid == 32 || laststageid == 47) {
+				if (chapter == 18 || chapter == 32 || chapter == 47) {
 					GameInstanse.Instance.clearcount = 0;
 					GameInstanse.Instance.StagePopup[1] = true;
 				}
 			}
-			if (laststageid == 15 || laststageid == 25 || laststageid == 35) {
+			if (chapter == 15 || chapter == 25 || chapter == 35) {
 				GameInstanse.Instance.StagePopup[2] = true;
 			}
 			
-			masterclearstageno.text = string.Format("CHAPTER {0}", laststageid);
+			masterclearstageno.text = string.Format("CHAPTER {0}", chapter);
 
 		} else {
-			UIManager.Manager.selectWindow.Select(laststageid);
+			UIManager.Manager.selectWindow.Select(chapter);
 			masterclearstageno.text = string.Empty;
 			againbtn.color = new Color32(255, 255, 255, 255);
 			nextTS.enabled = false;
@@ -226,20 +226,20 @@ public class StageModeResultWindow : MonoBehaviour
 
 			// The count is saved before it is reset so the label below can still tell whether all
 			// relives were used.
-			int tempreliveclearcount = GameInstanse.Instance.stagerelivecount;
+			int usedRelives = GameInstanse.Instance.stagerelivecount;
 			GameInstanse.Instance.stagerelivecount = 0;
 			GameInstanse.Instance.giftrelive = 0;
 
-			int relivecount = FileManager.Manager.stageinfo[GameInstanse.Instance.laststageid + 1][1];
+			int reliveLimit = FileManager.Manager.stageinfo[GameInstanse.Instance.laststageid + 1][1];
 
-			if (tempreliveclearcount >= relivecount) {
-				resultLabel.text = string.Format("CHAPTER {0}{1}", laststageid, StringDataManager.Manager.menuStringData[28]);
+			if (usedRelives >= reliveLimit) {
+				resultLabel.text = string.Format("CHAPTER {0}{1}", chapter, StringDataManager.Manager.menuStringData[28]);
 			}
 			else {
-				resultLabel.text = string.Format("CHAPTER {0}", laststageid);
+				resultLabel.text = string.Format("CHAPTER {0}", chapter);
 			}
 
-			StageSaveData nextstageCheck = Singleton<StageSaveDataManager>.Inst.GetData(laststageid + 1);
+			StageSaveData nextstageCheck = Singleton<StageSaveDataManager>.Inst.GetData(chapter + 1);
 
 			if (nextstageCheck == null) {
 				nextButton.isEnabled = false;
@@ -301,14 +301,14 @@ public class StageModeResultWindow : MonoBehaviour
 
 		UIManager.manager.ADWindow.gameObject.SetActive(false);
 
-		int laststageid = GameInstanse.Instance.laststageid + 1;
-		int mapno = FileManager.Manager.stageinfo[laststageid][5];
+		int chapter = GameInstanse.Instance.laststageid + 1;
+		int mapno = FileManager.Manager.stageinfo[chapter][5];
 		GameInstanse.Instance.stageNumber = mapno;
 		
 		int tempcount = 0;
 		// stagemodecount starts one past the stages of all earlier chapters. For example, with
 		// column 0 at 5 for chapter 1 and 7 for chapter 2, chapter 3 starts at 13.
-		for (int i = 1; i < laststageid; i++) {
+		for (int i = 1; i < chapter; i++) {
 			tempcount += FileManager.Manager.stageinfo[i][0];
 		}
 		
@@ -332,10 +332,10 @@ public class StageModeResultWindow : MonoBehaviour
 
 	public void OnNext()
 	{
-		int laststageid = GameInstanse.Instance.laststageid + 1;
+		int chapter = GameInstanse.Instance.laststageid + 1;
 		// && binds tighter than ||. A video comes before chapters divisible by 10 other than 80,
 		// and before 55, 65, 75 and 79, unless isADS is set.
-		if (laststageid % 10 == 0 && laststageid != 80 || laststageid == 55 || laststageid == 65 || laststageid == 75 || laststageid == 79) {
+		if (chapter % 10 == 0 && chapter != 80 || chapter == 55 || chapter == 65 || chapter == 75 || chapter == 79) {
 			if (!GameInstanse.Instance.isADS) {
 				UIManager.manager.OnNextvideo();
 			}
@@ -408,17 +408,16 @@ public class StageModeResultWindow : MonoBehaviour
 
 		UIManager.manager.ADWindow.gameObject.SetActive(false);
 		
-		// The stored id is advanced first, so the local laststageid refers to the chapter being
-		// started.
+		// The stored id is advanced first, so chapter is the one being started.
 		GameInstanse.Instance.laststageid += 1;
-		int laststageid = GameInstanse.Instance.laststageid + 1;
+		int chapter = GameInstanse.Instance.laststageid + 1;
 		Partytrack.sendEvent("stagemodenext" + GameInstanse.Instance.laststageid);
 
-		int mapno = FileManager.Manager.stageinfo[laststageid][5];
+		int mapno = FileManager.Manager.stageinfo[chapter][5];
 		GameInstanse.Instance.stageNumber = mapno;
 		
 		int tempcount = 0;
-		for (int i = 1; i < laststageid; i++) {
+		for (int i = 1; i < chapter; i++) {
 			tempcount += FileManager.Manager.stageinfo[i][0];
 		}
 		
@@ -508,9 +507,9 @@ public class StageModeResultWindow : MonoBehaviour
 	/// 5000 gold, up to 3 times in total (sharecount); each stamp is used once. The stamp is written
 	/// with DateTime.ToString and read back with DateTime.Parse, so both use the current culture.
 	/// </summary>
-	void OnApplicationPause(bool flag)
+	void OnApplicationPause(bool paused)
 	{
-		if (flag) {
+		if (paused) {
 			if (GameInstanse.Instance.isscreenshot) {
 				GameInstanse.Instance.isscreenshot = false;
 				PlayerPrefs.SetString("screenshottime", DateTime.Now.ToString());	
@@ -520,13 +519,13 @@ public class StageModeResultWindow : MonoBehaviour
 			
 			if (PlayerPrefs.HasKey("screenshottime")) {
 				
-				string _timewater = PlayerPrefs.GetString("screenshottime");
+				string savedTime = PlayerPrefs.GetString("screenshottime");
 				
-				if (_timewater.Length > 0) {
+				if (savedTime.Length > 0) {
 					PlayerPrefs.SetString("screenshottime", string.Empty);
 					TimeSpan cooltime = new TimeSpan(0, 0, 6);
 					
-					DateTime fixedTime = DateTime.Parse(_timewater).Add(cooltime);
+					DateTime fixedTime = DateTime.Parse(savedTime).Add(cooltime);
 					
 					DateTime curtime = DateTime.Now;
 					
@@ -835,7 +834,7 @@ public class StageModeResultWindow : MonoBehaviour
 		if (time > 0.001f) {
 			time = 0;
 			
-			if (Fill.fillAmount < setcc / setst) {
+			if (Fill.fillAmount < clearedStages / chapterStages) {
 				Fill.fillAmount += 0.01f;
 			}
 		}
@@ -848,22 +847,22 @@ public class StageModeResultWindow : MonoBehaviour
 	public void Missiongift() {
 
 
-		int stageid = GameInstanse.Instance.laststageid + 1;
+		int chapter = GameInstanse.Instance.laststageid + 1;
 
-		if (PlayerPrefs.GetInt("Chapter" + stageid, 0) == 0) {
-			PlayerPrefs.SetInt("Chapter" + stageid, 1);
+		if (PlayerPrefs.GetInt("Chapter" + chapter, 0) == 0) {
+			PlayerPrefs.SetInt("Chapter" + chapter, 1);
 			GameInstanse.Instance.backList.Remove(MissionGiftgo);
 			MissionGiftgo.SetActive(false);
 
 
-			switch (FileManager.Manager.stageinfo [stageid][2]) {
+			switch (FileManager.Manager.stageinfo [chapter][2]) {
 			case 1:
-				int coin = FileManager.Manager.stageinfo [stageid][4];
+				int coin = FileManager.Manager.stageinfo [chapter][4];
 				GameCtrlManager.manager.SaveAddGold (coin);
 				UIManager.manager.Ontimegift (Onitemgift.coin, coin);
 				break;
 			case 2:
-				int ballid = FileManager.Manager.stageinfo [stageid][3];
+				int ballid = FileManager.Manager.stageinfo [chapter][3];
 				
 				gift getBall = new gift ();
 				getBall.no = ballid;
@@ -875,11 +874,11 @@ public class StageModeResultWindow : MonoBehaviour
 				UIManager.manager.pongShopWindow.SetPosition (ballid);
 				break;
 			case 3:
-				int coin3 = FileManager.Manager.stageinfo [stageid][4];
+				int coin3 = FileManager.Manager.stageinfo [chapter][4];
 				GameCtrlManager.manager.SaveAddGold (coin3);
 				UIManager.manager.Ontimegift (Onitemgift.coin, coin3);
 
-				int ball3 = FileManager.Manager.stageinfo [stageid][3];
+				int ball3 = FileManager.Manager.stageinfo [chapter][3];
 				// Type 3 pays coins now. The ball is queued through isMissionGift only when it is
 				// not already owned, and MissionDouble grants it 0.5 s later.
 				if (!GameInstanse.Instance.ball.Find (x => x.no == ball3).flag) {
