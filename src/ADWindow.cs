@@ -142,9 +142,9 @@ public class ADWindow : MonoBehaviour
 		flotteryad ();
 		// Time.deltaTime inside FixedUpdate returns the fixed step. Both timers add it, but fftime
 		// is never read.
-		float deterTime = Time.deltaTime;
-		ftime += deterTime;
-		fftime += deterTime;
+		float deltaTime = Time.deltaTime;
+		ftime += deltaTime;
+		fftime += deltaTime;
 		
 		if (belllotteryad.gameObject.activeSelf) {
 			if(ftime > 0.5f)

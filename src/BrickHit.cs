@@ -9,7 +9,7 @@ public class BrickHit : MonoBehaviour {
 	/// Lookup from a brick colour to its swapped colour, indexed by colour 0..10; entries 0/1 and
 	/// 4/5 trade places, so applying it twice restores every colour.
 	/// </summary>
-	int[] brickrivers = {1,0,2,3,5,4,6,7,8,9,10};
+	int[] swappedColors = {1,0,2,3,5,4,6,7,8,9,10};
 	/// <summary>
 	/// Trigger path: a ball here clears the brick when its colour equals the brick colour minus 4,
 	/// and anything else ends the round.
@@ -181,9 +181,9 @@ public class BrickHit : MonoBehaviour {
 						{
 							tempbrick = GameInstanse.Instance.brickList[i].GetComponent<Brick>();
 							
-							// Every brick in brickList is recoloured through brickrivers, so a
+							// Every brick in brickList is recoloured through swappedColors, so a
 							// colour above 10 would index past the table.
-							tempbrick.color = brickrivers[tempbrick.color];
+							tempbrick.color = swappedColors[tempbrick.color];
 							
 							tempbrick.ColorChange();
 							tempbrick.SizeChange();

@@ -51,28 +51,28 @@ public class BrickMove : MonoBehaviour {
 	
 	void Movement()
 	{
-		Vector3 me = transform.position;
+		Vector3 position = transform.position;
 		if(dir == MOVE_DIR.EAST)
 		{
 			// Moving by MoveSpeed times deltaTime keeps the speed in units per second whatever the
 			// frame rate.
-			me.x = transform.position.x + MoveSpeed * Time.deltaTime;
-			transform.position = me;
+			position.x = transform.position.x + MoveSpeed * Time.deltaTime;
+			transform.position = position;
 		}
 		else if(dir == MOVE_DIR.WEST)
 		{
-			me.x = transform.position.x - MoveSpeed * Time.deltaTime;
-			transform.position = me;
+			position.x = transform.position.x - MoveSpeed * Time.deltaTime;
+			transform.position = position;
 		}
 		else if(dir == MOVE_DIR.NOTH)
 		{
-			me.y = transform.position.y + MoveSpeed * Time.deltaTime;
-			transform.position = me;
+			position.y = transform.position.y + MoveSpeed * Time.deltaTime;
+			transform.position = position;
 		}
 		else if(dir == MOVE_DIR.SOUTH)
 		{
-			me.y = transform.position.y - MoveSpeed * Time.deltaTime;
-			transform.position = me;
+			position.y = transform.position.y - MoveSpeed * Time.deltaTime;
+			transform.position = position;
 		}
 	}
 	

@@ -71,19 +71,18 @@ public class GameCtrlManager : MonoBehaviour {
 	public void LoadData() {
 		// Stage 70 having stat 2 opens stage 71 on every load; a stage 71 already cleared stays
 		// cleared.
-		StageSaveData chapter6_5 = null;
-		chapter6_5 = Singleton<StageSaveDataManager>.Inst.GetData(70);
-		if (chapter6_5 == null)
+		StageSaveData chapter70 = Singleton<StageSaveDataManager>.Inst.GetData(70);
+		if (chapter70 == null)
 		{
 		}
-		else if (chapter6_5.stat == (int)STAGE_STAT.CLEAR)
+		else if (chapter70.stat == (int)STAGE_STAT.CLEAR)
 		{
 			// There is no null check on stage 71, so this relies on GetData(71) returning an
 			// object whenever stage 70 exists.
-			StageSaveData chapter7_1 = Singleton<StageSaveDataManager>.Inst.GetData(71);
-            chapter7_1.id = 71;
-			chapter7_1.stat = System.Math.Max(chapter7_1.stat, (int)STAGE_STAT.OPEN);
-			Singleton<StageSaveDataManager>.Inst.SaveData (71, chapter7_1);
+			StageSaveData chapter71 = Singleton<StageSaveDataManager>.Inst.GetData(71);
+            chapter71.id = 71;
+			chapter71.stat = System.Math.Max(chapter71.stat, (int)STAGE_STAT.OPEN);
+			Singleton<StageSaveDataManager>.Inst.SaveData (71, chapter71);
 		}
 
 		// This runs after the stage fix-up. The reads below are independent of each other, so

@@ -168,33 +168,33 @@ public class GameManager : MonoBehaviour
 
             if (count > 0)
             {
-                GameObject obj = GameInstanse.Instance.backList[count - 1];
+                GameObject topWindow = GameInstanse.Instance.backList[count - 1];
 
                 // The first-ball window cannot be closed with back.
-                if (obj.name == "firstball")
+                if (topWindow.name == "firstball")
                 {
                     return;
                 }
 
-                if (obj.name == "LotterypopupWindow") {
+                if (topWindow.name == "LotterypopupWindow") {
                     GameInstanse.Instance.ballgift = false;
 
                     if (UIManager.manager.stageModeResultWindow.gameObject.activeSelf || UIManager.manager.mastermodeadWindow.gameObject.activeSelf)
                         UIManager.manager.ADWindow.gameObject.SetActive(true);
                 }
 
-                if (obj.name == "SelectWindow")
+                if (topWindow.name == "SelectWindow")
                 {
                     GameInstanse.Instance.isPause = true;
                 }
-                else if (obj.name == "StageModeResultWindow")
+                else if (topWindow.name == "StageModeResultWindow")
                 {
                     UIManager.manager.ADWindow.gameObject.SetActive(false);
                     GameInstanse.Instance.isPause = true;
                     UIManager.Manager.startWindow.SetActive(true);
                     UIManager.manager.selectWindow.gameObject.SetActive(true);
                 }
-                else if (obj.name == "StageModeResultWindowPopup")
+                else if (topWindow.name == "StageModeResultWindowPopup")
                 {
 
 					// A failed run resets every revive counter and flag on closing, while a
@@ -213,7 +213,7 @@ public class GameManager : MonoBehaviour
 					
 					UIManager.manager.ADWindow.gameObject.SetActive(false);
                 }
-                else if (obj.name == "MasterModeResultWindow")
+                else if (topWindow.name == "MasterModeResultWindow")
                 {
 					UIManager.manager.masterModeResultWindow.reset();
 					SoundManager.manager.SetSoundPlay ( SOUND.BackGround, true );
@@ -221,7 +221,7 @@ public class GameManager : MonoBehaviour
                     GameInstanse.Instance.isPause = true;
                     UIManager.Manager.startWindow.SetActive(true);
                 }
-                else if (obj.name == "MasterModeResultWindowPopup")
+                else if (topWindow.name == "MasterModeResultWindowPopup")
                 {
                     GameInstanse.Instance.masterrelivecount = 0;
                     GameInstanse.Instance.maxrelivecount = 0;
@@ -282,28 +282,28 @@ public class GameManager : MonoBehaviour
 
                     UIManager.manager.ADWindow.gameObject.SetActive(false);
                 }
-                else if (obj.name == "LotteryItempopupWindow")
+                else if (topWindow.name == "LotteryItempopupWindow")
                 {
                     UIManager.manager.lotteryWindow.resetbox();
                 }
-                else if (obj.name == "MissionGift")
+                else if (topWindow.name == "MissionGift")
                 {
                     UIManager.manager.stageModeResultWindow.Missiongift();
                     return;
                 }
-                else if (obj.name == "IngameTutorial")
+                else if (topWindow.name == "IngameTutorial")
                 {
                     UIManager.manager.ingametutorialWindow.CloseBtn();
                     return;
                 }
-                else if (obj.name == "PongShopWindow")
+                else if (topWindow.name == "PongShopWindow")
                 {
                     SoundManager.Manager.SetSoundPlay ( SOUND.BackGround, true );
                 }
 
                 // The window is hidden and popped together, which keeps the back list in step with
                 // what is on screen.
-                obj.SetActive(false);
+                topWindow.SetActive(false);
                 GameInstanse.Instance.backList.RemoveAt(count - 1);
             }
             else
@@ -500,7 +500,7 @@ public class GameManager : MonoBehaviour
     /// ball's game-over sequence first, and the die state is set before that call. In the other
     /// mode the handler only shows a popup.
     /// </summary>
-    void GameOverState(GameObject obj)
+    void GameOverState(GameObject ballObject)
     {
 		// Restores normal time before the result UI, because play runs at the ball-speed time
 		// scale.
@@ -530,7 +530,7 @@ public class GameManager : MonoBehaviour
             if (GameInstanse.Instance.mode == MODE_STATE.GAME_MODE) {
                 if (GameInstanse.Instance.gameMode != GAME_MODE.PRACTICE) {
                     GameInstanse.Instance.state = GAME_STATE.GAME_DIE;
-                    obj.GetComponent<Ball>().gameover();
+                    ballObject.GetComponent<Ball>().gameover();
                 }else 
                     GameInstanse.Instance.state = GAME_STATE.GAME_OVER;
             }
@@ -542,14 +542,14 @@ public class GameManager : MonoBehaviour
     /// mode each hit adds 5, 10 or 20 points for Human, Alien or God. Stage and practice hits only
     /// add gold.
     /// </summary>
-    void OnBrickHit(GameObject obj)
+    void OnBrickHit(GameObject brickObject)
     {
         if (GameInstanse.Instance.mode == MODE_STATE.GAME_MODE) {
             if (GameInstanse.Instance.gameMode == GAME_MODE.STAGE 
                 || GameInstanse.Instance.gameMode == GAME_MODE.MASTER
                 || GameInstanse.Instance.gameMode == GAME_MODE.PRACTICE) {
                     int gold = GameInstanse.Instance.bgold;
-                Brick brick = obj.GetComponent<Brick>();
+                Brick brick = brickObject.GetComponent<Brick>();
 				if (brick.color == 0 || brick.color == 1) {
                     GameCtrlManager.Manager.SaveStackAddBrick(1);
                     switch (GameInstanse.Instance.gameMode) {

@@ -33,7 +33,7 @@ public class GameToolManager : MonoBehaviour {
     private float copyx;
     private float copyy;
     private int spawnball;
-    private int isBallAngle = 0;
+    private int aimingBall = 0;
     private int temp = 0;
     static Dictionary<string, int> tr = new Dictionary<string, int> { 
     {"stage1.bytes", 4},
@@ -70,7 +70,7 @@ public class GameToolManager : MonoBehaviour {
         ToolInstance.Instance.balls.Add(temp);
         ToolInstance.Instance.balls[1].tag = "Balltwo";
         ToolInstance.Instance.balls[2].tag = "Ballthree";
-        isBallAngle = 0;
+        aimingBall = 0;
         spawnball = 0;
         // Rebuilds whatever brickString holds, e.g. the stage just play-tested.
         spawn();
@@ -80,7 +80,7 @@ public class GameToolManager : MonoBehaviour {
         BallMouseAngle();
 	}
     /// <summary>
-    /// Right-button drag from a ball sets that ball's launch angle toward the cursor; isBallAngle
+    /// Right-button drag from a ball sets that ball's launch angle toward the cursor; aimingBall
     /// is ball index plus one, 0 meaning none.
     /// </summary>
     void BallMouseAngle() {
@@ -95,32 +95,32 @@ public class GameToolManager : MonoBehaviour {
             {
                 if (hit.collider.CompareTag("Ball"))
                 {
-                    isBallAngle = 1;
+                    aimingBall = 1;
                     print(22);
                 }
                 if (hit.collider.CompareTag("Balltwo"))
                 {
-                    isBallAngle = 2;
+                    aimingBall = 2;
                 }
                 if (hit.collider.CompareTag("Ballthree"))
                 {
-                    isBallAngle = 3;
+                    aimingBall = 3;
                 }
             }
         }
         if(Input.GetMouseButtonUp(1))
-            isBallAngle = 0;
+            aimingBall = 0;
 
-        if (isBallAngle > 0)
+        if (aimingBall > 0)
         {
-            float angle = -GlobalFunction.GetAngle(ToolInstance.Instance.balls[isBallAngle - 1].transform.position, Camera.main.ScreenToWorldPoint(Input.mousePosition));    
+            float angle = -GlobalFunction.GetAngle(ToolInstance.Instance.balls[aimingBall - 1].transform.position, Camera.main.ScreenToWorldPoint(Input.mousePosition));    
             // Wraps to 0..360, e.g. -30 becomes 330.
             if (angle < 0)
                 angle += 360;
             print(angle);
                             
-            ToolInstance.Instance.ballangle[isBallAngle - 1] = angle;
-            ballAngleInput[isBallAngle-1].value = angle.ToString(CultureInfo.InvariantCulture);
+            ToolInstance.Instance.ballangle[aimingBall - 1] = angle;
+            ballAngleInput[aimingBall-1].value = angle.ToString(CultureInfo.InvariantCulture);
         }
 
     }

@@ -8,14 +8,14 @@ public class MasterModeResultWindowPopup : MonoBehaviour {
 
 	public UILabel anotherscorelabel;
 
-	int gameover, ballNo;
+	int failCount, ballNo;
 	public GameObject videogo, MasterVideo, Mvideogo;
 	public TweenAlpha videoTa, ReliveTa;
 	public UILabel time, stageno, videolabel,ReliveCountLabel, Destorybricklabel;
 	public UIButton CoinReliveButton;
 	bool flag = false, isfree = false;
 	float hr, min, sec, ADPongbox, ftime;
-	int ngold, videocoin, videogift;
+	int reliveCost, videocoin, videogift;
 	bool ismadtime = false, ismadprev = false;
 	public UILabel goldlabel;
 	public Transform goldTF;
@@ -31,7 +31,7 @@ public class MasterModeResultWindowPopup : MonoBehaviour {
 	{
 		
 		GameInstanse.Instance.SwapADNo = 0;
-        gameover = 0;
+        failCount = 0;
 		MasterCoinRelive.Set(this, "relivebutton");
 		MasterVideoRelive.Set(this, "MasterVideorelive");
 
@@ -63,7 +63,7 @@ public class MasterModeResultWindowPopup : MonoBehaviour {
 		
 		if(GameInstanse.Instance.mastermodecount == 0)
 		{
-			ngold = 0;
+			reliveCost = 0;
 		}
 		else
 		{
@@ -76,20 +76,20 @@ public class MasterModeResultWindowPopup : MonoBehaviour {
 				basemoney = 100;
 				// Cost grows with revives. HUMAN: 100×(n+1), so the third revive (n=2) costs 300.
 				// ALIEN: 200n+1000. GOD: 1000n+1000, so 3000 at n=2.
-				ngold = basemoney * (GameInstanse.Instance.maxrelivecount + 1);
+				reliveCost = basemoney * (GameInstanse.Instance.maxrelivecount + 1);
 				videocoin = 5000;
 				break;
 			case MASTER_MODE.ALIEN:
 				basemoney = 200;
 				lastmoney = 1000;
-				ngold = basemoney * GameInstanse.Instance.maxrelivecount + lastmoney;
+				reliveCost = basemoney * GameInstanse.Instance.maxrelivecount + lastmoney;
 				videocoin = 7000;
 				
 				break;
 			case MASTER_MODE.GOD:
 				basemoney = 1000;
 				lastmoney = 1000;
-				ngold = basemoney * GameInstanse.Instance.maxrelivecount + lastmoney;	
+				reliveCost = basemoney * GameInstanse.Instance.maxrelivecount + lastmoney;	
 				videocoin = 10000;
 				
 				break;
@@ -98,14 +98,14 @@ public class MasterModeResultWindowPopup : MonoBehaviour {
 		videolabel.text = videocoin.ToString ();
 		// Only a zero cost, which happens at mastermodecount 0, is free. statecount then skips
 		// incrementing masterrelivecount once.
-		if(ngold == 0)
+		if(reliveCost == 0)
 		{
 			goldlabel.text = "FREE";
 			isfree = true;
 		}
 		else
 		{
-			goldlabel.text = ngold.ToString();
+			goldlabel.text = reliveCost.ToString();
 			isfree = false;
 		}
 		
@@ -146,12 +146,12 @@ public class MasterModeResultWindowPopup : MonoBehaviour {
 		else
 		{
 			SoundManager.manager.SetSound (SOUND.Fail);
-			gameover = gameover + 1;
+			failCount = failCount + 1;
 			// An interstitial is shown on every fifth failure of this popup's lifetime, unless
 			// isADS is set.
-			if(gameover > 4 && GameInstanse.Instance.isADS == false)
+			if(failCount > 4 && GameInstanse.Instance.isADS == false)
 			{
-				gameover = 0;
+				failCount = 0;
 				GameInstanse.Instance.isapplicationpause = true;
                 Singleton<Plugins>.Inst.AdMob.ShowInterstitial ();
             }
@@ -295,7 +295,7 @@ public class MasterModeResultWindowPopup : MonoBehaviour {
 	public void relivebutton()
 	{
 		// Speed state changes only when the player can afford the revive.
-		if(GameInstanse.Instance.currentGold >= ngold)
+		if(GameInstanse.Instance.currentGold >= reliveCost)
 		{
 		GameInstanse.Instance.isrelive =  true;
 		if(GameInstanse.Instance.relivespeedcount < 3)
@@ -311,8 +311,8 @@ public class MasterModeResultWindowPopup : MonoBehaviour {
 					break;
 			}
 			UIManager.manager.buttonxWindow.gameObject.SetActive (true);
-			GameCtrlManager.manager.SaveAddGold (ngold * -1);
-			UIManager.manager.topMenuWindow.CenterSetTweenGold (ngold, false, new Vector3( -125f, 20f, 0f), new Vector3(-125f, 60f, 0f) );
+			GameCtrlManager.manager.SaveAddGold (reliveCost * -1);
+			UIManager.manager.topMenuWindow.CenterSetTweenGold (reliveCost, false, new Vector3( -125f, 20f, 0f), new Vector3(-125f, 60f, 0f) );
 			EventManager.Manager.Refresh ();
 			GameInstanse.Instance.isrelivescore = true;
 			Invoke("statecount", 1.5f);

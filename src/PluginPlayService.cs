@@ -61,13 +61,13 @@ public abstract class PluginPlayService : MonoBehaviour
     public abstract void LoadAchievments();
 
     //업적 치적 증가
-    public abstract void IncrementAchievement(Achievements ahievement, int numStep);
+    public abstract void IncrementAchievement(Achievements achievement, int numStep);
 
     // 업적달성
-    public abstract void ReportAchievement(Achievements ahievement);
+    public abstract void ReportAchievement(Achievements achievement);
 
     // 달성되지 않은 업적 표시
-    public abstract void RevealAchievement(Achievements ahievement);
+    public abstract void RevealAchievement(Achievements achievement);
 
     // 전업적 Reset (테스트용)
     public abstract void ResetAllAchievements();

@@ -47,19 +47,19 @@ public class PluginPlayServiceAOS : PluginPlayService
 		// The play service keeps the achievements; nothing is cached here.
 	}
 
-	public override void IncrementAchievement(Achievements ahievement, int numStep)
+	public override void IncrementAchievement(Achievements achievement, int numStep)
 	{
-		GooglePlayManager.instance.IncrementAchievement(ahievement.ToString(), numStep);
+		GooglePlayManager.instance.IncrementAchievement(achievement.ToString(), numStep);
 	}
 
-	public override void ReportAchievement(Achievements ahievement)
+	public override void ReportAchievement(Achievements achievement)
 	{
-		GooglePlayManager.instance.UnlockAchievement(ahievement.ToString());
+		GooglePlayManager.instance.UnlockAchievement(achievement.ToString());
 	}
 
-	public override void RevealAchievement(Achievements ahievement)
+	public override void RevealAchievement(Achievements achievement)
 	{
-		GooglePlayManager.instance.RevealAchievement(ahievement.ToString());
+		GooglePlayManager.instance.RevealAchievement(achievement.ToString());
 	}
 
 	public override void ResetAllAchievements()

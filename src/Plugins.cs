@@ -23,28 +23,28 @@ public class Plugins : Singleton<Plugins>
     {
         Transform tr = transform;
 
-        GameObject gameObject = AndroidInAppPurchaseManager.instance.gameObject;
-        gameObject.transform.parent = tr;
-        Billing = gameObject.AddComponent<PluginBillingAOS>();
+        GameObject pluginObject = AndroidInAppPurchaseManager.instance.gameObject;
+        pluginObject.transform.parent = tr;
+        Billing = pluginObject.AddComponent<PluginBillingAOS>();
 
-        gameObject = GooglePlayManager.instance.gameObject;
-        gameObject.transform.parent = tr;
-        PlayService = gameObject.AddComponent<PluginPlayServiceAOS>();
+        pluginObject = GooglePlayManager.instance.gameObject;
+        pluginObject.transform.parent = tr;
+        PlayService = pluginObject.AddComponent<PluginPlayServiceAOS>();
 
-		gameObject = GooglePlayConnection.instance.gameObject;
-        gameObject.transform.parent = tr;
+		pluginObject = GooglePlayConnection.instance.gameObject;
+        pluginObject.transform.parent = tr;
 
-		gameObject = GoogleCloudMessageService.instance.gameObject;
-        gameObject.transform.parent = tr;
-        Notification = gameObject.AddComponent<PluginNotificationAOS>();
+		pluginObject = GoogleCloudMessageService.instance.gameObject;
+        pluginObject.transform.parent = tr;
+        Notification = pluginObject.AddComponent<PluginNotificationAOS>();
 
-		gameObject = new GameObject("Social");
-        gameObject.transform.parent = tr;
-        Social = gameObject.AddComponent<PluginSocialAOS>();
+		pluginObject = new GameObject("Social");
+        pluginObject.transform.parent = tr;
+        Social = pluginObject.AddComponent<PluginSocialAOS>();
 
-        gameObject = AndroidAdMobController.instance.gameObject;
-        gameObject.transform.parent = tr;
-        AdMob = gameObject.AddComponent<PluginAdMobAOS>();
+        pluginObject = AndroidAdMobController.instance.gameObject;
+        pluginObject.transform.parent = tr;
+        AdMob = pluginObject.AddComponent<PluginAdMobAOS>();
 
         if(GameInstanse.Instance.mode == MODE_STATE.GAME_MODE)
             Billing.Init();

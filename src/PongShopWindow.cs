@@ -23,11 +23,11 @@ public class PongShopWindow : MonoBehaviour
 	private Vector3 BASE = new Vector3 (0, 50, 0);
 	private int currentPage = -1;
 	private float time;
-	private int div;
+	private int pageCount;
 	private int soundno;
 	private bool first = false;
-	private bool bflag = false;
-	private bool binit = false;
+	private bool repeatSound = false;
+	private bool positioned = false;
 	/// <summary>
 	/// Not referenced in this class.
 	/// </summary>
@@ -38,7 +38,7 @@ public class PongShopWindow : MonoBehaviour
 	{
 		PongShopDataManager.Manager.getFile();
 		SetStage ();
-		binit = false;
+		positioned = false;
 	}
 	
 	//-------------------------------------------------------------------
@@ -126,7 +126,7 @@ public class PongShopWindow : MonoBehaviour
 		if(time > 2){
 			time = 0;
 			
-			if(bflag){
+			if(repeatSound){
 				SoundManager.Manager.SetBallSoundPlay(soundno, true);
 			}
 		}
@@ -204,11 +204,11 @@ public class PongShopWindow : MonoBehaviour
 		
 		
 		
-		// binit is false on the first call, so the opening jump stays silent; later calls play the
+		// positioned is false on the first call, so the opening jump stays silent; later calls play the
 		// ball sound.
-		if(binit == false)
+		if(positioned == false)
 		{
-			binit = true;
+			positioned = true;
 		}
 		else
 		{
@@ -235,12 +235,12 @@ public class PongShopWindow : MonoBehaviour
 		// Rounds the scroll offset to the nearest 144-wide page; for example, x = -300 gives 2.58,
 		// which is page 2.
 		float pos = -scrollView.localPosition.x / 144 + 0.5f;
-		int temp = (int)pos;
+		int page = (int)pos;
 
 		// Offsets past either end are ignored, so currentPage keeps its last value.
-		if(temp < items.Count && temp >= 0)
+		if(page < items.Count && page >= 0)
 		{
-			if (temp != currentPage)
+			if (page != currentPage)
 			{
 				if(currentPage >= 0)
 				{
@@ -258,7 +258,7 @@ public class PongShopWindow : MonoBehaviour
 					pi.hide.SetActive(false);
 				}
 				
-				currentPage = temp;
+				currentPage = page;
 				
 				PongItem pi1 = items[currentPage].GetComponent<PongItem>();
 				
@@ -285,23 +285,23 @@ public class PongShopWindow : MonoBehaviour
 		}
 	}
 	//-------------------------------------------------------------------
-	public void Sound (int no, bool flag)
+	public void Sound (int ballId, bool play)
 	{
-		// Arming bflag and zeroing time makes SoundPlay repeat this sound 2 seconds after it
+		// Arming repeatSound and zeroing time makes SoundPlay repeat this sound 2 seconds after it
 		// starts.
-		if(flag)
+		if(play)
 		{
-			soundno = no;
-			bflag = true;
+			soundno = ballId;
+			repeatSound = true;
 			time = 0;
-			SoundManager.Manager.SetBallSoundPlay(no, true);
+			SoundManager.Manager.SetBallSoundPlay(ballId, true);
 			
 			return;
 		}
 		else
 		{
-			bflag = false;
-			SoundManager.Manager.SetBallSoundPlay(no, false);
+			repeatSound = false;
+			SoundManager.Manager.SetBallSoundPlay(ballId, false);
 		}
 	}
 	
@@ -336,10 +336,10 @@ public class PongShopWindow : MonoBehaviour
 			pongs.RemoveAt(0);
 			
 		}
-		int num = PongShopDataManager.Manager.shopData.Count;
-		div = num;
+		int entryCount = PongShopDataManager.Manager.shopData.Count;
+		pageCount = entryCount;
 		
-		for(int i = 0; i < div; i++)
+		for(int i = 0; i < pageCount; i++)
 		{
 			GameObject go = NGUITools.AddChild(grid.gameObject, pongBG);
 			go.transform.parent = grid.transform;
@@ -350,7 +350,7 @@ public class PongShopWindow : MonoBehaviour
 
 		int j = 0;
 		
-		for(int i = 0; i < div; i++)
+		for(int i = 0; i < pageCount; i++)
 		{
 			GameObject go = Instantiate(item,Vector3.zero,Quaternion.identity) as GameObject;
 			go.transform.parent = pongs[i].transform;
@@ -369,7 +369,7 @@ public class PongShopWindow : MonoBehaviour
 			items.Add(go);
 			j++;
 			// j always equals i + 1 here, so this return only fires on the last pass.
-			if(j >= num)
+			if(j >= entryCount)
 			{
 				return;
 			}
@@ -429,12 +429,10 @@ public class PongShopWindow : MonoBehaviour
 	
 	public void setlabel()
 	{
-		int c = 0;
-		int a = 0;
-		a = PongShopDataManager.Manager.shopData.Count;
+		int totalCount = PongShopDataManager.Manager.shopData.Count;
 		// Counts owned balls as the entries whose flag is true; the label reads owned/total, for
 		// example 5/20.
-		c = GameInstanse.Instance.ball.FindAll(x => x.flag).Count;
-		ballcount.text = string.Format("{0}/{1}",c,a);
+		int ownedCount = GameInstanse.Instance.ball.FindAll(x => x.flag).Count;
+		ballcount.text = string.Format("{0}/{1}",ownedCount,totalCount);
 	}
 }

@@ -21,21 +21,21 @@ public class ShopButton : MonoBehaviour {
 	
 	void OnClick()
 	{
-		string tItem = SeclectItem();
+		string productId = SelectItem();
 		
-		if(tItem != null)
+		if(productId != null)
 		{
 			
 			UIManager.Manager.Buttonxwindow(true);
 			UIManager.manager.loadingwindow(true);
-			UIManager.Manager.storeWindow.OnPurchase(tItem);
+			UIManager.Manager.storeWindow.OnPurchase(productId);
 		}
 	}
 	
 	/// <summary>
 	/// Maps the button type to a store product id; null means no purchase is made.
 	/// </summary>
-	private string SeclectItem()
+	private string SelectItem()
 	{
 		switch (shopItemType) 
 		{

@@ -13,7 +13,7 @@ public class StageModeResultWindowPopup : MonoBehaviour {
 	// Set once a revive is under way, so a second tap buys nothing more.
 	[System.NonSerialized]
 	public bool flag = false;
-	int gameover, ngold;
+	int failCount, reliveCost;
 
 	void OnEnable()
 	{
@@ -37,18 +37,18 @@ public class StageModeResultWindowPopup : MonoBehaviour {
 		}
 
 		SoundManager.manager.SetSound (SOUND.Fail);
-		gameover = gameover + 1;
+		failCount = failCount + 1;
 		// As in master mode, every fifth failure shows an interstitial unless no-ads is bought.
-		if(gameover > 4 && GameInstanse.Instance.isADS == false)
+		if(failCount > 4 && GameInstanse.Instance.isADS == false)
 		{
-			gameover = 0;
+			failCount = 0;
 			GameInstanse.Instance.isapplicationpause = true;
 			Singleton<Plugins>.Inst.AdMob.ShowInterstitial ();
 		}
 
 		// Paid revives cost 100 more each; video revives (giftrelive) don't raise the cost.
-		ngold = 100 * (GameInstanse.Instance.stagerelivecount - GameInstanse.Instance.giftrelive + 1);
-		goldlabel.text = ngold.ToString();
+		reliveCost = 100 * (GameInstanse.Instance.stagerelivecount - GameInstanse.Instance.giftrelive + 1);
+		goldlabel.text = reliveCost.ToString();
 		ReliveCountLabel.text = string.Format("{0} / {1}", GameInstanse.Instance.stagerelivecount, limit);
 	}
 
@@ -61,10 +61,10 @@ public class StageModeResultWindowPopup : MonoBehaviour {
 	public void relivebutton()
 	{
 		if(flag) return;
-		if(GameInstanse.Instance.currentGold >= ngold)
+		if(GameInstanse.Instance.currentGold >= reliveCost)
 		{
-			GameCtrlManager.manager.SaveAddGold (ngold * -1);
-			UIManager.manager.topMenuWindow.CenterSetTweenGold (ngold, false, new Vector3( -125f, 20f, 0f), new Vector3(-125f, 60f, 0f) );
+			GameCtrlManager.manager.SaveAddGold (reliveCost * -1);
+			UIManager.manager.topMenuWindow.CenterSetTweenGold (reliveCost, false, new Vector3( -125f, 20f, 0f), new Vector3(-125f, 60f, 0f) );
 			EventManager.Manager.Refresh ();
 			Partytrack.sendEvent ("stagemoderelive" + (GameInstanse.Instance.laststageid + 1));
 			relive ();

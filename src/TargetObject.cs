@@ -50,16 +50,16 @@ public class TargetObject : MonoBehaviour
     // 鼠标位置
     private Vector3 m_position;
     /// <summary>
-    /// Output of Guide: m_position is the last hit point and m_results the reflected direction,
+    /// Output of Guide: m_position is the last hit point and m_direction the reflected direction,
     /// both carried into the next bounce.
     /// </summary>
-    private Vector3 m_results;
+    private Vector3 m_direction;
     /// <summary>
     /// Snapshot of the previous bounce; if Guide leaves both values unchanged, nothing new was hit
     /// and tracing stops.
     /// </summary>
     private Vector3 m_prevposition;
-    private Vector3 m_prevresults;
+    private Vector3 m_prevdirection;
 
     private Vector3 mousePos;
 
@@ -176,7 +176,7 @@ public class TargetObject : MonoBehaviour
             Linepos.Add(ToolInstance.Instance.balls[ToolInstance.Instance.ballrayselect - 1].transform.position);
             // The trace starts at the ball, so a first sweep that hits nothing new ends it there.
             m_position = ToolInstance.Instance.balls[ToolInstance.Instance.ballrayselect - 1].transform.position;
-            m_results = dir;
+            m_direction = dir;
 
             Guide(ToolInstance.Instance.balls[ToolInstance.Instance.ballrayselect - 1].transform.position, dir);
             
@@ -186,11 +186,11 @@ public class TargetObject : MonoBehaviour
                 {
                     Linepos.Add(m_position);
                     m_prevposition = m_position;
-                    m_prevresults = m_results;
-                    Guide(m_position, m_results);
+                    m_prevdirection = m_direction;
+                    Guide(m_position, m_direction);
                     // A hit on an already marked brick, or no hit at all, leaves both values
                     // unchanged; this ends the trace at the first repeated brick.
-                    if (m_position == m_prevposition && m_prevresults == m_results)
+                    if (m_position == m_prevposition && m_prevdirection == m_direction)
                     {
                         raycount = i;
                         break;
@@ -258,14 +258,14 @@ public class TargetObject : MonoBehaviour
                 {
                     Hit.collider.gameObject.transform.root.GetComponent<Brick>().isray = true;
                     m_position = Hit.point;
-                    m_results = Vector3.Reflect(dir, Hit.normal);
+                    m_direction = Vector3.Reflect(dir, Hit.normal);
                 }
 
             }
             else if (Hit.collider.gameObject.CompareTag("fourwall"))
             {
                 m_position = Hit.point;
-                m_results = Vector3.Reflect(dir, Hit.normal);
+                m_direction = Vector3.Reflect(dir, Hit.normal);
             }
         }
     }

@@ -69,10 +69,10 @@ public class TutorialManager : MonoBehaviour
 	public TweenScale ghostTS;
 
 	// 다음 페이지인지
-	private bool flag;
+	private bool repeatStage;
 	
 	// 광고 창을 댓는지
-	private bool flag2;
+	private bool giftOpened;
 	
 	/// <summary>
 	///  초기화
@@ -241,7 +241,7 @@ public class TutorialManager : MonoBehaviour
 
 	public void Ongift()
 	{
-		flag2 = true;
+		giftOpened = true;
 		clearWindow.SetActive(false);
 		giftWindow.SetActive(true);
 	}
@@ -258,9 +258,9 @@ public class TutorialManager : MonoBehaviour
 			GameCtrlManager.manager.SaveAddGold(1500);	
 			PlayerPrefs.SetInt("firstmoney" , 1 );
 		}
-		// Setting flag2 stops the GAME_CLEAR state from reopening the clear window behind the
+		// Setting giftOpened stops the GAME_CLEAR state from reopening the clear window behind the
 		// popup.
-		flag2 = true;
+		giftOpened = true;
 		giftWindow.SetActive(false);
 		exWindow.SetActive(true);
 	}
@@ -286,9 +286,9 @@ public class TutorialManager : MonoBehaviour
 		ghostlabel.text = StringDataManager.Manager.menuStringData [128];
 		tutorialImageWindow.setImagedel ();
 		tutorialImageWindow.setImage(true,false);
-		// After a game over on a later stage, flag is set and the same stage is replayed instead
+		// After a game over on a later stage, repeatStage is set and the same stage is replayed instead
 		// of advancing.
-		if (flag) {
+		if (repeatStage) {
 
 		} else {
 			GameInstanse.Instance.stageNumber++;
@@ -431,7 +431,7 @@ public class TutorialManager : MonoBehaviour
 				sprite[i].SetActive(false);
 			}
 			// Losing the first stage returns to the play prompt; losing a later stage offers the
-			// next window and sets flag to repeat that stage.
+			// next window and sets repeatStage to repeat that stage.
 			if (GameInstanse.Instance.stageNumber == 1000) {
 				BallManager.manager.novisible();
 				spawn.VisibleBrick(false);
@@ -452,13 +452,13 @@ public class TutorialManager : MonoBehaviour
 				sprite[4].SetActive (true);
 
 				nextWindow.SetActive (true);
-				flag = true;
+				repeatStage = true;
 			}
 			break;
 			
 		case GAME_STATE.GAME_CLEAR:
 			// 광고 굼에 광고표시때 클리어창띄우기
-			if(flag2)
+			if(giftOpened)
 			{
 				
 			}else{
