@@ -81,20 +81,20 @@ public class BallManager : MonoBehaviour {
 	}
 
 	// Shows the stage's balls (true) or hides every ball (false).
-	public void visibleactive(bool flag)
+	public void visibleactive(bool visible)
 	{
 		foreach (GameObject obj in balls)
 		{
-			obj.SetActive(flag && GameInstanse.Instance.ballList.Contains(obj));
+			obj.SetActive(visible && GameInstanse.Instance.ballList.Contains(obj));
 		}
 	}
 
 	// Touch held: colour 1; released: colour 0.
-	public void changecolor(bool flag)
+	public void changecolor(bool touched)
 	{
 		foreach (GameObject obj in balls)
 		{
-			obj.GetComponent<Ball>().SetColor(flag ? 1 : 0);
+			obj.GetComponent<Ball>().SetColor(touched ? 1 : 0);
 		}
 	}
 }

@@ -200,9 +200,9 @@ public class GameCtrlManager : MonoBehaviour {
 		PlayerPrefs.SetString ("Tutorial_Bool", GlobalFunction.GetBoolToString (GameInstanse.Instance.isTutorial));		
 	}
 
-	public void SaveTutorial(bool flag) {
-		GameInstanse.Instance.isTutorial = flag;
-		PlayerPrefs.SetString ("Tutorial_Bool", GlobalFunction.GetBoolToString (flag));		
+	public void SaveTutorial(bool value) {
+		GameInstanse.Instance.isTutorial = value;
+		PlayerPrefs.SetString ("Tutorial_Bool", GlobalFunction.GetBoolToString (value));		
 	}
 
 	public void Saveislottery() {
@@ -217,9 +217,9 @@ public class GameCtrlManager : MonoBehaviour {
 		PlayerPrefs.SetString ("Sound_Mute", GlobalFunction.GetBoolToString (GameInstanse.Instance.isSound));		
 	}
 
-	public void SaveSoundMute(bool flag) {
-		GameInstanse.Instance.isSound = flag;
-		PlayerPrefs.SetString ("Sound_Mute", GlobalFunction.GetBoolToString (flag));		
+	public void SaveSoundMute(bool mute) {
+		GameInstanse.Instance.isSound = mute;
+		PlayerPrefs.SetString ("Sound_Mute", GlobalFunction.GetBoolToString (mute));		
 	}
 
 	/// <summary>

@@ -163,14 +163,14 @@ public class GameToolManager : MonoBehaviour {
                     }
                     else
                     {
-                        BrickHit thisB = hit.collider.gameObject.GetComponent<BrickHit>();
+                        BrickHit brickHit = hit.collider.gameObject.GetComponent<BrickHit>();
                         for (int i = 0; i < ToolInstance.Instance.bricks.Count; i++)
                         {
                             // Only objects still in bricks are edited; the loop goes on after a
                             // removal, so the next entry is skipped.
-                            if (ToolInstance.Instance.bricks[i] == thisB.brick.gameObject)
+                            if (ToolInstance.Instance.bricks[i] == brickHit.brick.gameObject)
                             {
-                                Brick tempBrick = thisB.brick;
+                                Brick tempBrick = brickHit.brick;
                                 // Modifier priority: Ctrl applies the current tool settings, Shift
                                 // cycles colour 0..9, Q/W ±5°, A/S ±90°, D/F ±45°, E copies by the
                                 // copy offset, none deletes.
@@ -226,7 +226,7 @@ public class GameToolManager : MonoBehaviour {
                                 else
                                 {
                                     ToolInstance.Instance.bricks.Remove(ToolInstance.Instance.bricks[i]);
-                                    Destroy(thisB.brick.gameObject);
+                                    Destroy(brickHit.brick.gameObject);
                                 }
                                 
                             }
@@ -290,30 +290,30 @@ public class GameToolManager : MonoBehaviour {
         // The last split entry is skipped because every line, including the last, ends in '\n'.
         for (int i = 0; i < lines.Length-1; i++)
         {
-            string[] cString = lines[i].Split(',');
-            switch (cString[0])
+            string[] fields = lines[i].Split(',');
+            switch (fields[0])
             {
                 case "0":
                 case "1":
                 case "2":
-                    SetBrick(cString);
+                    SetBrick(fields);
                     break;
                 case "3":
-                    SetBlackHole(cString);
+                    SetBlackHole(fields);
                     break;
                 case "4":
                 case "5":
-                    SetBrick(cString);
+                    SetBrick(fields);
                     break;
                 case "6":
                 case "7":
                 case "8":
                 case "9":
                 case "10":
-                    SetBrick(cString);
+                    SetBrick(fields);
                     break;
                 case "1000":
-                    SetBall(cString);
+                    SetBall(fields);
                     break;
             }
 
@@ -370,19 +370,19 @@ public class GameToolManager : MonoBehaviour {
         }
         if(rayselectInput != null)
         {
-            int rTemp = int.Parse(rayselectInput);
+            int traceBall = int.Parse(rayselectInput);
             // Only 1..3 accepted; other values keep the previous setting.
-            if (rTemp > 0 && rTemp <4)
-                ToolInstance.Instance.ballrayselect = rTemp;
+            if (traceBall > 0 && traceBall <4)
+                ToolInstance.Instance.ballrayselect = traceBall;
         }
-        string ballitemp = GlobalFunction.getStringReplace(BallCount.label.text);
-        if(ballitemp != null)
+        string ballCountText = GlobalFunction.getStringReplace(BallCount.label.text);
+        if(ballCountText != null)
         {
-            int btemp = int.Parse(ballitemp);
-            if(btemp > 0 && btemp < 4)
+            int ballCount = int.Parse(ballCountText);
+            if(ballCount > 0 && ballCount < 4)
             {
-                ballcountchage(btemp);
-                ToolInstance.Instance.saveball = btemp;
+                ballcountchange(ballCount);
+                ToolInstance.Instance.saveball = ballCount;
             }
         }
         if(copybrickxInput != null)
@@ -398,7 +398,7 @@ public class GameToolManager : MonoBehaviour {
     /// <summary>
     /// Activates the first id balls; any other id leaves all three hidden.
     /// </summary>
-    void ballcountchage(int id)
+    void ballcountchange(int id)
     {
         for (int i = 0; i < 3; i++)
         {
@@ -529,9 +529,9 @@ public class GameToolManager : MonoBehaviour {
             ToolInstance.Instance.stageStr = stageLabel.label.text;
             GameInstanse.Instance.brickString = data;
             // All balls are enabled while loading, then only as many as the file had ball lines.
-            ballcountchage(3);
+            ballcountchange(3);
             spawn();
-            ballcountchage(spawnball);
+            ballcountchange(spawnball);
             BallCount.label.text = spawnball.ToString();
             messagePopupWindow.SetMessage(1);
         }
@@ -600,10 +600,10 @@ public class GameToolManager : MonoBehaviour {
     {
         if (data == null)
             return false;
-        string path2 = "Stages";
-        sPath = path2 + "/" + path;
+        string folder = "Stages";
+        sPath = folder + "/" + path;
 
-        DirectoryInfo directoryInfo = new DirectoryInfo(path2);
+        DirectoryInfo directoryInfo = new DirectoryInfo(folder);
         if (!directoryInfo.Exists)
             directoryInfo.Create();
 
@@ -622,25 +622,25 @@ public class GameToolManager : MonoBehaviour {
     }
     string LoadFile(string file)
     {
-        string sPath2 = "Stages/" + file + ".bytes";
-        if (!File.Exists(sPath2))
+        string filePath = "Stages/" + file + ".bytes";
+        if (!File.Exists(filePath))
         {
             return null;
         }
 
-        FileStream fs = new FileStream(sPath2, FileMode.Open, FileAccess.Read);
+        FileStream fs = new FileStream(filePath, FileMode.Open, FileAccess.Read);
         StreamReader sr = new StreamReader(fs, Encoding.Default);
-        string data = null;
+        string text = null;
         string line;
         while ((line = sr.ReadLine()) != null)
         {
             // Line endings are normalised to '\n' to match the parser.
-            data += line;
-            data += '\n';
+            text += line;
+            text += '\n';
         }
         
         sr.Close();
-        return data;
+        return text;
     }
 
 }

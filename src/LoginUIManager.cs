@@ -14,8 +14,8 @@ public class LoginUIManager : MonoBehaviour
 		Manager = this;
 	}
 
-	public void loading(bool flag)
+	public void loading(bool show)
 	{
-		loadingObject.SetActive(flag);
+		loadingObject.SetActive(show);
 	}
 }

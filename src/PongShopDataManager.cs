@@ -128,7 +128,7 @@ public class PongShopDataManager : MonoBehaviour
         return x.CompareTo(y);
     }
 
-    public void pay(int id, bool flag)
+    public void pay(int id, bool select)
     {
         GameInstanse.Instance.ball.Find(x => x.no == id).flag = true;
         GameCtrlManager.manager.SaveBall();
@@ -138,7 +138,7 @@ public class PongShopDataManager : MonoBehaviour
 
         EventManager.Manager.Refresh();
 
-        if (flag)
+        if (select)
         {
             GameInstanse.Instance.selectPongID = id.ToString();
             GameInstanse.Instance.newlottery = id;

@@ -125,12 +125,12 @@ public class RankServer : Singleton<RankServer>
         }
     }
 
-    public void loading(bool flag)
+    public void loading(bool show)
     {
         if (Application.loadedLevelName == "InGameScene")
-            UIManager.manager .loadingwindow(flag);
+            UIManager.manager .loadingwindow(show);
         else if (Application.loadedLevelName == "Login")
-            LoginUIManager.Manager.loading(flag);
+            LoginUIManager.Manager.loading(show);
     }
 
     public void message()

@@ -224,9 +224,9 @@ public class SelectWindow : MonoBehaviour
 		}
 	}
 	
-	public void changeClipping(bool flag)
+	public void changeClipping(bool unclipped)
 	{
 		// Passing true turns off soft clipping, so content can draw outside the panel.
-		ScrollViewpanel.clipping = flag ? UIDrawCall.Clipping.ConstrainButDontClip : UIDrawCall.Clipping.SoftClip;
+		ScrollViewpanel.clipping = unclipped ? UIDrawCall.Clipping.ConstrainButDontClip : UIDrawCall.Clipping.SoftClip;
 	}
 }

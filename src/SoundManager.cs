@@ -40,10 +40,10 @@ public class SoundManager : MonoBehaviour {
 		SetSoundMute();
 	}
 
-	public void SetSoundPlay(SOUND sound, bool flag)
+	public void SetSoundPlay(SOUND sound, bool play)
 	{
 		AudioSource source = sounds[(int)sound];
-		if (!flag)
+		if (!play)
 		{
 			source.Stop();
 		}
@@ -68,9 +68,9 @@ public class SoundManager : MonoBehaviour {
 		effect.PlayOneShot(hitClips[no]);
 	}
 
-	public void SetBallSoundPlay(int ballId, bool flag)
+	public void SetBallSoundPlay(int ballId, bool play)
 	{
-		if (flag)
+		if (play)
 		{
 			ballSound.clip = ballClips[ballId];
 			ballSound.Play();
@@ -89,16 +89,16 @@ public class SoundManager : MonoBehaviour {
 	/// <summary>
 	/// The next stage of a chapter (isnochangesound) keeps the music that is playing.
 	/// </summary>
-	public void SetGameSound(bool flag)
+	public void SetGameSound(bool play)
 	{
-		if (flag && GameInstanse.Instance.isnochangesound)
+		if (play && GameInstanse.Instance.isnochangesound)
 		{
 			GameInstanse.Instance.isnochangesound = false;
 			return;
 		}
 
 		gameSounds[gameSoundNo].Stop();
-		if (flag)
+		if (play)
 		{
 			sounds[(int)SOUND.BackGround].Stop();
 			gameSoundNo = Random.Range(0, gameSounds.Length);
@@ -122,9 +122,9 @@ public class SoundManager : MonoBehaviour {
 		ballSound.mute = mute;
 	}
 
-	public void SetSoundMute(bool flag)
+	public void SetSoundMute(bool mute)
 	{
-		GameCtrlManager.Manager.SaveSoundMute(flag);
+		GameCtrlManager.Manager.SaveSoundMute(mute);
 		SetSoundMute();
 	}
 

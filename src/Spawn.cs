@@ -125,19 +125,19 @@ public class Spawn : MonoBehaviour {
 		rotate.rotateSpeed = rotateSpeed;
 	}
 
-	public void VisibleBrick(bool flag)
+	public void VisibleBrick(bool visible)
 	{
 		foreach (GameObject obj in GameInstanse.Instance.brickList)
 		{
-			obj.SetActive(flag);
+			obj.SetActive(visible);
 		}
 		foreach (GameObject obj in GameInstanse.Instance.shadowList)
 		{
-			obj.SetActive(flag);
+			obj.SetActive(visible);
 		}
 		foreach (GameObject obj in GameInstanse.Instance.blackHoleList)
 		{
-			obj.SetActive(flag);
+			obj.SetActive(visible);
 		}
 	}
 

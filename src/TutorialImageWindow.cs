@@ -7,13 +7,13 @@ public class TutorialImageWindow : MonoBehaviour {
 	public Transform nohandclicktp;
 
 	/// <summary>
-	/// flag picks the hand or the no-hand image and flags picks its vertical offset; everything is
+	/// hand picks the hand or the no-hand image and high picks its vertical offset; everything is
 	/// hidden first so only one image shows.
 	/// </summary>
-	public void setImage(bool flag,bool flags){
+	public void setImage(bool hand,bool high){
 		setImagedel ();
-		if (flag) {
-			if(flags){
+		if (hand) {
+			if(high){
 				handclicktp.localPosition = new Vector3(0f,100f,0f);
 				handclick.SetActive (true);
 			}else{
@@ -21,7 +21,7 @@ public class TutorialImageWindow : MonoBehaviour {
 				handclick.SetActive (true);
 			}
 		} else {
-			if(flags){
+			if(high){
 				nohandclicktp.localPosition = new Vector3(0f,50f,0f);
 				nohandclick.SetActive (true);
 			}else{

@@ -63,7 +63,7 @@ public class UIManager : MonoBehaviour
 	/// Hides (or shows) every window over the play field and drops hidden ones from the back list;
 	/// the menu top bar and windows not listed (the start's popup ad) stay.
 	/// </summary>
-	public void WindowVisible(bool flag)
+	public void WindowVisible(bool visible)
 	{
 		GameObject[] windows = {
 			startWindow, selectWindow.gameObject, gameMenuWindow.gameObject, countPanel.gameObject,
@@ -75,7 +75,7 @@ public class UIManager : MonoBehaviour
 		};
 		for (int i = 0; i < windows.Length; i++)
 		{
-			windows[i].SetActive(flag);
+			windows[i].SetActive(visible);
 		}
 		GameInstanse.Instance.backList.RemoveAll(w => !w.activeInHierarchy);
 	}
@@ -86,14 +86,14 @@ public class UIManager : MonoBehaviour
 		Show(systemPopup);
 	}
 
-	public void Buttonxwindow(bool flag)
+	public void Buttonxwindow(bool visible)
 	{
-		buttonxWindow.gameObject.SetActive(flag);
+		buttonxWindow.gameObject.SetActive(visible);
 	}
 
-	public void loadingwindow(bool flag)
+	public void loadingwindow(bool visible)
 	{
-		loading.SetActive(flag);
+		loading.SetActive(visible);
 	}
 
 	public void topmenuback()
