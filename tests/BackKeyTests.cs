@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 13: the back key (GameManager.BackKeyUpdate) and the quit window.</summary>
+/// <summary>The back key (GameManager.BackKeyUpdate) and the quit window.</summary>
 public class BackKeyTests : GameTest
 {
 	static bool Playing(SOUND s) => SoundManager.manager.sounds[(int)s].isPlaying;

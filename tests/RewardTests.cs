@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The destroyed-brick gift, video rewards, the share reward and the coupon (jobs 8 to 11).</summary>
+/// <summary>The destroyed-brick gift, video rewards, the share reward and the coupon.</summary>
 public class RewardTests : GameTest
 {
 	static bool Owned(int id) => G.ball.Find(x => x.no == id).flag;

@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 14-16, 20, 21: pause, sound, in-game tutorials, other screens, achievements.</summary>
+/// <summary>Pause, sound, in-game tutorials, other screens, achievements.</summary>
 public class ScreensTests : GameTest
 {
 	static SoundManager S => SoundManager.manager;

@@ -2,7 +2,7 @@ using System.Globalization;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The ball shop, the capsule lottery and the store (jobs 6, 7 and 12).</summary>
+/// <summary>The ball shop, the capsule lottery and the store.</summary>
 public class ShopTests : GameTest
 {
 	static bool Owned(int id) => G.ball.Find(x => x.no == id).flag;

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Stage mode (jobs 2-4): chapters chosen from the list, their stages played from the stage files,
+/// Stage mode: chapters chosen from the list, their stages played from the stage files,
 /// the game-over popup's revives, the result window and a cleared chapter's rewards.
 /// </summary>
 public class StageModeTests : GameTest
